@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using GARRANIA.Models;
+using CKGY.Models;
 
 public class LouCengXuanZeDialog : UIDialogBase
 {

@@ -50,7 +50,7 @@ public class MonitorGridVideo : PPPUIBase
     public void onClickYuShe()
     {
         //关闭全部
-        for (int i = 0; i < Instance.transform.childCount; i++)
+        for (int i = Instance.transform.childCount - 1; i >= 0; i--)
         {
             // Only VideoPlayerPC children are recycled; the add button is left in place.
             Transform child = Instance.transform.GetChild(i);

@@ -1,8 +1,6 @@
-using PPP;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using PureMVC.Patterns;
 using CKGY.Models;
 
 public class PPPGameConfig
@@ -21,7 +19,7 @@ public class PPPGameConfig
     public static string InputDialog;
     public static string ShareSelectDialog;                             //分享弹窗
 
-    private static string _strLoginAddr;
+    private static string _strLoginAddr = DATA_DEFINE.strUrlRoot + "/CK/Accounts/Index?handler=Login";
 
 
     /// <summary>

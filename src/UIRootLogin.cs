@@ -1,4 +1,4 @@
-using GARRANIA.Models;
+using CKGY.Models;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -41,7 +41,7 @@ public class UIRootLogin : UIRootBase
             }
 
             //先登录成功，再往后走
-            HttpHelper.accountLogin(inputAccount.text, inputPassword.text, togJiZhu.isOn, (GARRANIA.Models.Account account) =>
+            HttpHelper.accountLogin(inputAccount.text, inputPassword.text, togJiZhu.isOn, (CKGY.Models.Account account) =>
               {
                   if (actionOnLogin != null)
                   {

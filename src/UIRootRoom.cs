@@ -1,4 +1,4 @@
-using GARRANIA.Models;
+using CKGY.Models;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-using GARRANIA.Models;
+using CKGY.Models;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;

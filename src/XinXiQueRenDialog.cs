@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using GARRANIA.Models;
+using CKGY.Models;
 
 public class XinXiQueRenDialog : UIDialogBase
 {

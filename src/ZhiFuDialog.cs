@@ -1,4 +1,4 @@
-using GARRANIA.Models;
+using CKGY.Models;
 using UnityEngine;
 using UnityEngine.UI;
 using System;

@@ -1,0 +1,6 @@
+/// <summary>
+/// 场景根界面的基类
+/// </summary>
+public class UIRootBase : PPPUIBase
+{
+}

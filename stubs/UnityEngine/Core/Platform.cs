@@ -1,0 +1,133 @@
+// Stand-in for Unity's Time, Screen, Input, Application, Debug, GUIUtility and the script attributes.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float deltaTime => Player.frameTime * Player.timeScale;
+        public static float unscaledDeltaTime => Player.frameTime;
+        public static float time => (float)Player.timeD;
+        public static float unscaledTime => (float)Player.unscaledD;
+        public static float realtimeSinceStartup => (float)Player.clock.Elapsed.TotalSeconds;
+        public static int frameCount => Player.frameCount;
+        public static float timeScale { get { return Player.timeScale; } set { Player.timeScale = value; } }
+    }
+
+    public static class Screen
+    {
+        public static int width => Player.screenWidth;
+        public static int height => Player.screenHeight;
+    }
+
+    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public TouchPhase phase { get; set; }
+        public int tapCount { get; set; }
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Delete = 127,
+        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
+        RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, RightAlt = 307, LeftAlt = 308,
+        Mouse0 = 323, Mouse1 = 324, Mouse2 = 325,
+    }
+
+    public static class Input
+    {
+        public static Vector3 mousePosition => Player.mousePosition;
+        public static bool GetMouseButton(int button) => Player.mouse[button];
+        public static bool GetMouseButtonDown(int button) => Player.mouseDown[button];
+        public static bool GetMouseButtonUp(int button) => Player.mouseUp[button];
+        public static float GetAxis(string axisName) => Player.axes.TryGetValue(axisName, out float v) ? v : 0;
+        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
+        static int Btn(KeyCode k) => k >= KeyCode.Mouse0 && k <= KeyCode.Mouse2 ? k - KeyCode.Mouse0 : -1;
+        public static bool GetKey(KeyCode key) => Btn(key) >= 0 ? GetMouseButton(Btn(key)) : Player.keys.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => Btn(key) >= 0 ? GetMouseButtonDown(Btn(key)) : Player.keysDown.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => Btn(key) >= 0 ? GetMouseButtonUp(Btn(key)) : Player.keysUp.Contains(key);
+        public static int touchCount => Player.touches.Length;
+        public static Touch[] touches => (Touch[])Player.touches.Clone();
+        public static Touch GetTouch(int index) => Player.touches[index];
+    }
+
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
+        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17,
+    }
+
+    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        internal static void RaiseLog(string condition, string stackTrace, LogType type) { logMessageReceived?.Invoke(condition, stackTrace, type); }
+
+        public static RuntimePlatform platform => Player.platform;
+        public static bool isEditor => Player.isEditor;
+        public static bool isPlaying => true;
+        public static string persistentDataPath { get { Directory.CreateDirectory(Player.persistentDataPath); return Player.persistentDataPath; } }
+        public static string dataPath => Player.dataPath;
+        public static int targetFrameRate { get; set; } = -1;
+        public static void Quit() { Player.quitRequested = true; }
+    }
+
+    public static class Debug
+    {
+        static readonly object gate = new object();
+        static void Write(LogType type, object message, string stack = "")
+        {
+            string s = message == null ? "Null" : message.ToString();
+            lock (gate)
+            {
+                Console.Out.WriteLine(type == LogType.Log ? s : "[" + type + "] " + s);
+                Application.RaiseLog(s, stack, type);
+            }
+        }
+        public static void Log(object message) { Write(LogType.Log, message); }
+        public static void Log(object message, Object context) { Write(LogType.Log, message); }
+        public static void LogWarning(object message) { Write(LogType.Warning, message); }
+        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
+        public static void LogError(object message) { Write(LogType.Error, message); }
+        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
+        public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? ""); }
+        public static void LogException(Exception exception, Object context) { LogException(exception); }
+        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
+        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
+        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0) { }
+    }
+
+    public class GUIUtility
+    {
+        public static int hotControl;
+    }
+
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        internal Type[] types;
+        public RequireComponent(Type t0) { types = new[] { t0 }; }
+        public RequireComponent(Type t0, Type t1) { types = new[] { t0, t1 }; }
+        public RequireComponent(Type t0, Type t1, Type t2) { types = new[] { t0, t1, t2 }; }
+    }
+}

@@ -1,0 +1,112 @@
+// Stand-in for Unity's scene components and assets: TextMesh, Light, Animator, clips, audio, AssetBundle, NavMeshAgent, RectTransformUtility (plain data).
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public class TextMesh : Component
+    {
+        public string text;
+        public Color color = Color.white;
+    }
+
+    public class Light : Behaviour
+    {
+        public float intensity = 1f;
+        public Color color = Color.white;
+    }
+
+    public class Animator : Behaviour
+    {
+        public RuntimeAnimatorController runtimeAnimatorController;
+        public float speed = 1f;
+
+        public void Play(string stateName) { }
+        public void Rebind() { }
+    }
+
+    public class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips = new AnimationClip[0];
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length;
+        public AnimationEvent[] events = new AnimationEvent[0];
+
+        public void AddEvent(AnimationEvent evt)
+        {
+            Array.Resize(ref events, events.Length + 1);
+            events[events.Length - 1] = evt;
+        }
+    }
+
+    public class AnimationEvent
+    {
+        public string functionName;
+        public float time;
+    }
+
+    public class AudioClip : Object
+    {
+        internal AudioClip() { }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop;
+        public float volume = 1f;
+        public bool isPlaying { get; private set; }
+
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
+    }
+
+    public class AssetBundle : Object
+    {
+        AssetBundle() { }
+
+        // A bundle for an existing file, else null (Unity logs an error then).
+        public static AssetBundle LoadFromFile(string path)
+        {
+            if (!File.Exists(path))
+            {
+                Debug.LogError("Unable to open archive file: " + path);
+                return null;
+            }
+            return new AssetBundle { name = Path.GetFileName(path) };
+        }
+
+        public static void UnloadAllAssetBundles(bool unloadAllObjects) { }
+        public void Unload(bool unloadAllLoadedObjects) { }
+    }
+
+    public static class RectTransformUtility
+    {
+        // For an unrotated, unscaled rect: the point relative to the rect's position, inside rect.
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
+        {
+            Vector3 p = rect.position;
+            return rect.rect.Contains(new Vector2(screenPoint.x - p.x, screenPoint.y - p.y));
+        }
+    }
+}
+
+namespace UnityEngine.AI
+{
+    public class NavMeshAgent : Behaviour
+    {
+        public Vector3 destination;
+
+        public bool SetDestination(Vector3 target)
+        {
+            destination = target;
+            return true;
+        }
+    }
+}
