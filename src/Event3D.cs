@@ -22,41 +22,26 @@ public class Event3D : MonoBehaviour
 
     void OnMouseUpAsButton()
     {
-        if (actionOnClick != null)
-        {
-            actionOnClick();
-        }
+        actionOnClick?.Invoke();
     }
 
     void OnMouseEnter()
     {
-        if (actionOnEnter != null)
-        {
-            actionOnEnter();
-        }
+        actionOnEnter?.Invoke();
     }
 
     void OnMouseDown()
     {
-        if (actionOnDown != null)
-        {
-            actionOnDown();
-        }
+        actionOnDown?.Invoke();
     }
 
     void OnMouseExit()
     {
-        if (actionOnExit != null)
-        {
-            actionOnExit();
-        }
+        actionOnExit?.Invoke();
     }
 
     void OnMouseUp()
     {
-        if (actionOnUp != null)
-        {
-            actionOnUp();
-        }
+        actionOnUp?.Invoke();
     }
 }

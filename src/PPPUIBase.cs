@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,8 +10,6 @@ public class PPPUIBase : MonoBehaviour
 {
     [NonSerialized]
     bool isInited;
-
-    static Dictionary<string, Type> dicType = new Dictionary<string, Type>();
 
     protected virtual void Awake()
     {
@@ -79,24 +76,20 @@ public class PPPUIBase : MonoBehaviour
     /// </summary>
     public static Component addScript(GameObject obj, string className)
     {
-        Type type;
-        if (!dicType.TryGetValue(className, out type))
+        Type type = null;
+        foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
         {
-            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+            Type t = asm.GetType(className);
+            if (t != null && typeof(Component).IsAssignableFrom(t))
             {
-                Type t = asm.GetType(className);
-                if (t != null && typeof(Component).IsAssignableFrom(t))
-                {
-                    type = t;
-                    break;
-                }
+                type = t;
+                break;
             }
-            if (type == null)
-            {
-                Debug.LogError("addScript: 找不到脚本 " + className);
-                return null;
-            }
-            dicType[className] = type;
+        }
+        if (type == null)
+        {
+            Debug.LogError("addScript: 找不到脚本 " + className);
+            return null;
         }
         Component com = obj.GetComponent(type);
         if (com == null)

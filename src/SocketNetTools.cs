@@ -46,12 +46,12 @@ public class SocketNetTools
         }
         TcpClient tcp = client;
         PPPRunner runner = PPPRunner.Instance;   // 在主线程先建好运行器, 读线程只往它的队列里放
-        Thread thread = new Thread(() => readLoop(tcp));
+        Thread thread = new Thread(() => readLoop(tcp, runner));
         thread.IsBackground = true;
         thread.Start();
     }
 
-    void readLoop(TcpClient tcp)
+    void readLoop(TcpClient tcp, PPPRunner runner)
     {
         try
         {
@@ -61,12 +61,12 @@ public class SocketNetTools
                 int main = reader.ReadInt32();
                 int sub = reader.ReadInt32();
                 byte[] data = reader.ReadBytes(reader.ReadInt32());
-                PPPRunner.Instance.Post(() => dispatch(main, sub, data));
+                runner.Post(() => dispatch(main, sub, data));
             }
         }
         catch (Exception e)
         {
-            PPPRunner.Instance.Post(() =>
+            runner.Post(() =>
             {
                 Debug.LogWarning("SocketNetTools closed: " + e.Message);
                 if (client == tcp)

@@ -40,8 +40,7 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t)
         {
             if (obj == null) return;
-            if (Player.inFrame || t > 0) Player.pendingDestroy.Add((obj, Player.timeD + t));
-            else Player.DestroyNow(obj);
+            Player.pendingDestroy.Add((obj, Player.timeD + t));
         }
         public static void DestroyImmediate(Object obj) { if (obj != null) Player.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)

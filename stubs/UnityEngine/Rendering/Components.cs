@@ -64,7 +64,14 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
 
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
+        // As Unity, a "One shot audio" object playing the clip; kept, as clips here have no length.
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            AudioSource source = new GameObject("One shot audio").AddComponent<AudioSource>();
+            source.transform.position = position;
+            source.clip = clip;
+            source.Play();
+        }
     }
 
     public class AssetBundle : Object
