@@ -132,6 +132,7 @@ public class OverviewTests : World
         VideoPlayerPC tile = Tiles.Single();
         Assert.Equal("http://127.0.0.1:5180/mag/hls/u1/1/live.m3u8", tile.player.Path);
         Assert.Null(Find("Model"));
+        Assert.False(Camera.main.GetComponent<PPPCameraControl>().isAutoRotate);
         Vector2 cell = Grid.getGrid().cellSize;
         Player.Click(tile.btnMax.gameObject);
         Assert.Equal(new Vector2(cell.x * 3, cell.y * 2), Grid.getGrid().cellSize);

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -34,7 +33,6 @@ namespace UnityEngine
         public Transform transform => (Transform)components[0];
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public Scene scene => new Scene(transform.root.gameObject.sceneHandle);
         internal bool isAsset => transform.root.gameObject.sceneHandle == Player.ASSET;
         public bool activeSelf => activeSelfRaw;
         public bool activeInHierarchy => activeSelfRaw && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
@@ -47,8 +45,6 @@ namespace UnityEngine
             activeSelfRaw = value;
             Player.ActiveChanged(this, was);
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         internal Component AddComponentRaw(Type type)
         {
@@ -71,8 +67,6 @@ namespace UnityEngine
         {
             if (type == typeof(Transform)) return transform;
             if (type == typeof(RectTransform) && transform is RectTransform) return transform;
-            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type need in rc.types) if (need != null && GetComponent(need) == null) AddComponent(need);
             Component c = AddComponentRaw(type);
             Player.Activate(this, c);
             return c;
@@ -80,9 +74,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { foreach (Component c in components) if (c is T t) return t; return default; }
         public Component GetComponent(Type type) { foreach (Component c in components) if (type.IsInstanceOfType(c)) return c; return null; }
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-        public Component[] GetComponents(Type type) => components.Where(type.IsInstanceOfType).ToArray();
 
         IEnumerable<GameObject> Tree(bool includeInactive)
         {
@@ -97,18 +88,8 @@ namespace UnityEngine
             foreach (GameObject g in Tree(includeInactive)) { T c = g.GetComponent<T>(); if (c != null) return c; }
             return default;
         }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            foreach (GameObject g in Tree(includeInactive)) { Component c = g.GetComponent(type); if (c != null) return c; }
-            return null;
-        }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Tree(includeInactive).SelectMany(g => g.components.OfType<T>()).ToArray();
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default;
-        }
 
         public void SendMessage(string methodName)
         {
@@ -130,8 +111,5 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => Player.AllLive().FirstOrDefault(g => g.tag == tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Player.AllLive().Where(g => g.tag == tag).ToArray();
     }
 }

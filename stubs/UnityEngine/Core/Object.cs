@@ -19,7 +19,6 @@ namespace UnityEngine
             get { return this is Component c ? c.gameObject?.name : m_name; }
             set { if (this is Component c) c.gameObject.name = value; else m_name = value; }
         }
-        public int GetInstanceID() => id;
         public override string ToString() => (m_destroyed ? "null" : name) + " (" + GetType().FullName + ")";
         public override int GetHashCode() => id;
         public override bool Equals(object other)
@@ -36,42 +35,24 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !Same(a, b);
         public static implicit operator bool(Object o) => !Same(o, null);
 
-        public static void Destroy(Object obj) { Destroy(obj, 0); }
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
             if (obj == null) return;
-            Player.pendingDestroy.Add((obj, Player.timeD + t));
+            Player.pendingDestroy.Add((obj, Player.timeD));
         }
-        public static void DestroyImmediate(Object obj) { if (obj != null) Player.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.sceneHandle = Player.DDOL;
         }
 
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object FindObjectOfType(Type type)
+        public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (Object o in Player.LiveObjects(type)) return o;
+            foreach (Object o in Player.LiveObjects(typeof(T))) return (T)o;
             return null;
         }
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (Object o in Player.LiveObjects(typeof(T))) list.Add((T)o);
-            return list.ToArray();
-        }
 
-        public static Object Instantiate(Object original) => Clone(original, null, false, null, default);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null, default);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, null, default);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, true, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, default);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, default);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null, default);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, true, position, rotation);
 
         static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion rot)
         {

@@ -7,12 +7,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => Player.frameTime * Player.timeScale;
-        public static float unscaledDeltaTime => Player.frameTime;
-        public static float time => (float)Player.timeD;
-        public static float unscaledTime => (float)Player.unscaledD;
-        public static float realtimeSinceStartup => (float)Player.clock.Elapsed.TotalSeconds;
-        public static int frameCount => Player.frameCount;
-        public static float timeScale { get { return Player.timeScale; } set { Player.timeScale = value; } }
     }
 
     public static class Screen
@@ -25,11 +19,9 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
+        public Vector2 position { get; }
+        public Vector2 deltaPosition { get; }
+        public TouchPhase phase { get; }
     }
 
     public enum KeyCode
@@ -46,14 +38,10 @@ namespace UnityEngine
     {
         public static Vector3 mousePosition => Player.mousePosition;
         public static bool GetMouseButton(int button) => Player.mouse[button];
-        public static bool GetMouseButtonDown(int button) => Player.mouseDown[button];
         public static bool GetMouseButtonUp(int button) => Player.mouseUp[button];
         public static float GetAxis(string axisName) => Player.axes.TryGetValue(axisName, out float v) ? v : 0;
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         static int Btn(KeyCode k) => k >= KeyCode.Mouse0 && k <= KeyCode.Mouse2 ? k - KeyCode.Mouse0 : -1;
         public static bool GetKey(KeyCode key) => Btn(key) >= 0 ? GetMouseButton(Btn(key)) : Player.keys.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => Btn(key) >= 0 ? GetMouseButtonDown(Btn(key)) : Player.keysDown.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => Btn(key) >= 0 ? GetMouseButtonUp(Btn(key)) : Player.keysUp.Contains(key);
         public static int touchCount => Player.touches.Length;
         public static Touch[] touches => (Touch[])Player.touches.Clone();
         public static Touch GetTouch(int index) => Player.touches[index];
@@ -75,7 +63,6 @@ namespace UnityEngine
 
         public static RuntimePlatform platform => Player.platform;
         public static bool isEditor => Player.isEditor;
-        public static bool isPlaying => true;
         public static string persistentDataPath { get { Directory.CreateDirectory(Player.persistentDataPath); return Player.persistentDataPath; } }
         public static string dataPath => Player.dataPath;
         public static int targetFrameRate { get; set; } = -1;
@@ -95,18 +82,9 @@ namespace UnityEngine
             }
         }
         public static void Log(object message) { Write(LogType.Log, message); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
         public static void LogError(object message) { Write(LogType.Error, message); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? ""); }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0) { }
     }
 
     public class GUIUtility
@@ -116,18 +94,4 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        internal Type[] types;
-        public RequireComponent(Type t0) { types = new[] { t0 }; }
-        public RequireComponent(Type t0, Type t1) { types = new[] { t0, t1 }; }
-        public RequireComponent(Type t0, Type t1, Type t2) { types = new[] { t0, t1, t2 }; }
-    }
 }

@@ -1,7 +1,6 @@
 // The host's part of the Unity stand-in (not Unity API): scenes, prefabs, frames, input, lifecycle and coroutines.
 using System;
 using System.Collections;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -25,17 +24,15 @@ namespace UnityEngine
         public static bool quitRequested;
 
         internal static int screenWidth = 1920, screenHeight = 1080;
-        internal static bool[] mouse = new bool[3], mousePrev = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
-        internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysPrev = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        internal static bool[] mouse = new bool[3], mousePrev = new bool[3], mouseUp = new bool[3];
+        internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
         internal static Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static void SetMouseButton(int button, bool down) { mouse[button] = down; }
         public static void SetAxis(string name, float value) { axes[name] = value; }
-        public static void SetKey(KeyCode key, bool down) { if (down) keys.Add(key); else keys.Remove(key); }
-        public static void SetScreen(int width, int height) { screenWidth = width; screenHeight = height; }
 
         // ---- time ----
-        internal static double timeD, unscaledD;
+        internal static double timeD;
         internal static int frameCount;
         internal static float timeScale = 1;
         internal static readonly Stopwatch clock = Stopwatch.StartNew();
@@ -43,7 +40,7 @@ namespace UnityEngine
         // ---- world state ----
         internal const int DDOL = -1, ASSET = -2;
         internal static int activeScene, nextHandle, deferDepth;
-        internal static bool inFrame, inEndPhase, buildingAsset;
+        internal static bool inEndPhase, buildingAsset;
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Component> comps = new List<Component>();
         internal static List<GameObject> pendingWake = new List<GameObject>();
@@ -57,10 +54,9 @@ namespace UnityEngine
         static Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
         static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static Dictionary<(string, Type), Object> placeholders = new Dictionary<(string, Type), Object>();
-        static ConcurrentQueue<Action> mainQueue = new ConcurrentQueue<Action>();
         static Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
 
-        internal class InvokeEntry { public MonoBehaviour mb; public string name; public double due; public float repeat; }
+        internal class InvokeEntry { public MonoBehaviour mb; public string name; public double due; }
         internal static int NewObjectScene => buildingAsset ? ASSET : activeScene;
 
         // ---- scenes and prefabs ----
@@ -107,21 +103,13 @@ namespace UnityEngine
         }
 
         // ---- frames ----
-        public static void RunOnMainThread(Action action) { mainQueue.Enqueue(action); }
-
         public static void Frame()
         {
-            inFrame = true;
             try
             {
-                unscaledD += frameTime;
                 timeD += frameTime * timeScale;
                 frameCount++;
-                for (int i = 0; i < 3; i++) { mouseDown[i] = mouse[i] && !mousePrev[i]; mouseUp[i] = !mouse[i] && mousePrev[i]; mousePrev[i] = mouse[i]; }
-                keysDown = new HashSet<KeyCode>(keys.Except(keysPrev));
-                keysUp = new HashSet<KeyCode>(keysPrev.Except(keys));
-                keysPrev = new HashSet<KeyCode>(keys);
-                while (mainQueue.TryDequeue(out Action a)) { try { a(); } catch (Exception e) { Debug.LogException(e); } }
+                for (int i = 0; i < 3; i++) { mouseUp[i] = !mouse[i] && mousePrev[i]; mousePrev[i] = mouse[i]; }
 
                 for (int n = 0; n < 10; n++)
                 {
@@ -155,7 +143,7 @@ namespace UnityEngine
                     op.m_done = true;
                 }
             }
-            finally { inFrame = inEndPhase = false; }
+            finally { inEndPhase = false; }
             Thread.Sleep(1);
         }
 
@@ -199,7 +187,6 @@ namespace UnityEngine
                 if (handlers.Length == 0) continue;
                 var data = new PointerEventData(EventSystem.current);
                 data.pointerEnter = go;
-                data.pointerPress = t.gameObject;
                 foreach (IPointerClickHandler h in handlers) { try { h.OnPointerClick(data); } catch (Exception e) { Debug.LogException(e); } }
                 return true;
             }
@@ -208,16 +195,14 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            inFrame = false;
             foreach (GameObject go in objects.ToArray()) if (!go.m_destroyed && go.transform.parent == null) DestroyNow(go);
             objects.Clear(); comps.Clear(); pendingWake.Clear(); pendingDestroy.Clear(); coroutines.Clear(); invokes.Clear();
             sceneList.Clear(); sceneInfo.Clear(); loadQueue.Clear(); prefabBuilders.Clear(); prefabs.Clear(); placeholders.Clear();
-            mainQueue.Clear();
             pendingLoad = -1; activeScene = deferDepth = frameCount = 0; buildingAsset = false;
-            timeD = unscaledD = 0; timeScale = 1;
+            timeD = 0; timeScale = 1;
             mousePosition = Vector3.zero; touches = new Touch[0]; axes.Clear();
-            mouse = new bool[3]; mousePrev = new bool[3]; mouseDown = new bool[3]; mouseUp = new bool[3];
-            keys.Clear(); keysPrev.Clear(); keysDown.Clear(); keysUp.Clear();
+            mouse = new bool[3]; mousePrev = new bool[3]; mouseUp = new bool[3];
+            keys.Clear();
             screenWidth = 1920; screenHeight = 1080; platform = RuntimePlatform.LinuxPlayer; isEditor = false; quitRequested = false;
             Application.targetFrameRate = -1; GUIUtility.hotControl = 0; Random.InitState(0);
         }
@@ -240,7 +225,7 @@ namespace UnityEngine
             if (m == null) return false;
             try
             {
-                if (m.Invoke(mb, null) is IEnumerator e) StartRoutine(mb, e, null);
+                if (m.Invoke(mb, null) is IEnumerator e) StartRoutine(mb, e);
             }
             catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
             return true;
@@ -363,7 +348,7 @@ namespace UnityEngine
         }
 
         // ---- coroutines and invokes ----
-        internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator routine, string name)
+        internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator routine)
         {
             if (routine == null) return null;
             if (!mb.gameObject.live)
@@ -371,7 +356,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = mb, routine = routine, methodName = name };
+            var co = new Coroutine { owner = mb, routine = routine };
             coroutines.Add(co);
             Step(co);
             return co;
@@ -391,7 +376,7 @@ namespace UnityEngine
                 w = co.routine.Current;
             }
             catch (Exception e) { Debug.LogException(e); Finish(co); return; }
-            if (w is IEnumerator inner) w = StartRoutine(co.owner, inner, null);
+            if (w is IEnumerator inner) w = StartRoutine(co.owner, inner);
             co.wait = w;
             co.yieldFrame = frameCount;
             co.yieldAtEnd = inEndPhase;
@@ -432,7 +417,7 @@ namespace UnityEngine
             foreach (InvokeEntry e in invokes.ToArray())
             {
                 if (!invokes.Contains(e) || e.due > timeD + 1e-6) continue;
-                if (e.repeat > 0) e.due += e.repeat; else invokes.Remove(e);
+                invokes.Remove(e);
                 if (!Call(e.mb, e.name)) Debug.LogError("Trying to Invoke method: " + e.mb.GetType().Name + "." + e.name + " couldn't be called.");
             }
         }

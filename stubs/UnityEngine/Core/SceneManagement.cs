@@ -1,7 +1,6 @@
 // Stand-in for Unity's SceneManager/Scene, AsyncOperation, yield instructions, Coroutine and Resources.
 using System;
 using System.Collections;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -19,7 +18,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string methodName;
         internal object wait;
         internal int yieldFrame;
         internal bool yieldAtEnd, done;
@@ -39,7 +37,6 @@ namespace UnityEngine
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        public static Object Load(string path) => Load(path, typeof(Object));
         // A registered prefab (or a component of its root), else a blank art placeholder.
         public static Object Load(string path, Type type)
         {
@@ -54,22 +51,11 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
-
     public struct Scene
     {
         readonly int h;
         internal Scene(int handle) { h = handle; }
-        public int handle => h;
         public string name => h == Player.DDOL ? "DontDestroyOnLoad" : Player.sceneInfo.TryGetValue(h, out var i) ? i.name : "";
-        public int buildIndex => Player.sceneInfo.TryGetValue(h, out var i) ? i.index : -1;
-        public bool isLoaded => h == Player.activeScene || h == Player.DDOL;
-        public bool IsValid() => h != 0;
-        public GameObject[] GetRootGameObjects()
-        {
-            int me = h;
-            return Player.objects.Where(g => !g.m_destroyed && g.transform.parent == null && g.sceneHandle == me).ToArray();
-        }
     }
 
     public static class SceneManager
@@ -83,7 +69,6 @@ namespace UnityEngine.SceneManagement
             return i;
         }
         public static void LoadScene(string sceneName) { int i = Index(sceneName); if (i >= 0) Player.pendingLoad = i; }
-        public static void LoadScene(int sceneBuildIndex) { if (sceneBuildIndex >= 0 && sceneBuildIndex < Player.sceneList.Count) Player.pendingLoad = sceneBuildIndex; }
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             int i = Index(sceneName);

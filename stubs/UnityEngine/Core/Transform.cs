@@ -1,10 +1,9 @@
 // Stand-in for Unity's Transform and RectTransform: hierarchy, local/world pose, sibling order.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform m_parent;
@@ -24,8 +23,7 @@ namespace UnityEngine
             foreach (Transform c in children) c.m_parent = this;
         }
 
-        public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
-        public void SetParent(Transform p) { SetParent(p, true); }
+        public Transform parent { get { return m_parent; } }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == m_parent) return;
@@ -60,11 +58,8 @@ namespace UnityEngine
             set { localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
         }
         public Vector3 lossyScale => m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale);
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -78,43 +73,19 @@ namespace UnityEngine
             return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-        public void Translate(Vector3 v) { Translate(v, Space.Self); }
-        public void Translate(Vector3 v, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection(v) : v; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRotation = localRotation * q;
-            else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
+        public void Translate(Vector3 v) { position += TransformDirection(v); }
+        public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);
             position = point + q * (position - point);
             rotation = q * rotation;
         }
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            Vector3 d = worldPosition - position;
-            if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp);
-        }
 
         public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
         // Direct children by name, inactive ones too; "a/b" walks down.
         public Transform Find(string path)
         {
@@ -128,16 +99,13 @@ namespace UnityEngine
             }
             return t;
         }
-        public int GetSiblingIndex() => m_parent == null ? 0 : m_parent.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (m_parent == null) return;
             m_parent.children.Remove(this);
             m_parent.children.Insert(Mathf.Clamp(index, 0, m_parent.children.Count), this);
         }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_parent) if (t == p) return true; return false; }
     }
 
     public sealed class RectTransform : Transform

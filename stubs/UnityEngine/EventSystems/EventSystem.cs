@@ -36,7 +36,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public GameObject pointerEnter;
-        public GameObject pointerPress;
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }

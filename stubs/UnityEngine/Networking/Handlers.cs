@@ -4,12 +4,10 @@ using System.Text;
 
 namespace UnityEngine.Networking
 {
-    public class UploadHandler : System.IDisposable
+    public class UploadHandler
     {
         public byte[] data { get; protected set; }
         public string contentType;
-
-        public void Dispose() { }
     }
 
     public class UploadHandlerRaw : UploadHandler
@@ -17,7 +15,7 @@ namespace UnityEngine.Networking
         public UploadHandlerRaw(byte[] data) { this.data = data; }
     }
 
-    public class DownloadHandler : System.IDisposable
+    public class DownloadHandler
     {
         byte[] body;
 
@@ -26,8 +24,6 @@ namespace UnityEngine.Networking
 
         // Called on the request's background task with the whole body.
         internal protected virtual void Receive(byte[] bytes) { body = bytes; }
-
-        public void Dispose() { }
     }
 
     public class DownloadHandlerBuffer : DownloadHandler

@@ -34,11 +34,6 @@ namespace UnityEngine.Networking
             this.uploadHandler = uploadHandler;
         }
 
-        public static UnityWebRequest Get(string uri)
-        {
-            return new UnityWebRequest(uri, "GET", new DownloadHandlerBuffer(), null);
-        }
-
         public bool isDone { get { return done; } }
         public string error { get; private set; }
         public Result result { get; private set; }

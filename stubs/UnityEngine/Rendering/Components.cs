@@ -7,21 +7,16 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text;
-        public Color color = Color.white;
     }
 
     public class Light : Behaviour
     {
-        public float intensity = 1f;
-        public Color color = Color.white;
     }
 
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
-        public float speed = 1f;
 
-        public void Play(string stateName) { }
         public void Rebind() { }
     }
 
@@ -56,13 +51,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop;
-        public float volume = 1f;
-        public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
+        public void Play() { }
 
         // As Unity, a "One shot audio" object playing the clip; kept, as clips here have no length.
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
@@ -90,7 +80,6 @@ namespace UnityEngine
         }
 
         public static void UnloadAllAssetBundles(bool unloadAllObjects) { }
-        public void Unload(bool unloadAllLoadedObjects) { }
     }
 
     public static class RectTransformUtility

@@ -51,7 +51,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material[] m_Materials = new Material[0];
 
         public Material sharedMaterial
@@ -62,12 +61,6 @@ namespace UnityEngine
                 if (m_Materials.Length == 0) m_Materials = new Material[1];
                 m_Materials[0] = value;
             }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_Materials.Clone(); }
-            set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
         }
 
         // As Unity's .material/.materials: the renderer's own copies, made on first access.
@@ -84,7 +77,6 @@ namespace UnityEngine
                 for (int i = 0; i < m_Materials.Length; i++) Own(i);
                 return (Material[])m_Materials.Clone();
             }
-            set { sharedMaterials = value; }
         }
 
         Material Own(int i)
@@ -106,7 +98,5 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
-        public Color color = Color.white;
     }
 }

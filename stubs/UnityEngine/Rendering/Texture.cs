@@ -16,8 +16,6 @@ namespace UnityEngine
     {
         Color[] pixels = new Color[0];
 
-        internal Texture2D() { }
-
         public Texture2D(int width, int height) { Resize(width, height); }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
@@ -39,13 +37,6 @@ namespace UnityEngine
         public void SetPixel(int x, int y, Color color)
         {
             if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color;
-        }
-
-        public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-
-        public void SetPixels(Color[] colors)
-        {
-            if (colors != null && colors.Length == pixels.Length) colors.CopyTo(pixels, 0);
         }
 
         public void Apply() { }
@@ -84,31 +75,21 @@ namespace UnityEngine
         public static RenderTexture active { get; set; }
 
         internal Color? clearColor; // set by GL.Clear while this is the target
-        bool created;
 
-        public RenderTexture(int width, int height, int depth)
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
         {
             this.width = width;
             this.height = height;
         }
-
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { }
-
-        public bool Create() { created = true; return true; }
-        public void Release() { created = false; clearColor = null; }
-        public bool IsCreated() { return created; }
     }
 
     public class Sprite : Object
     {
         internal Sprite() { }
 
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect };
+            return new Sprite();
         }
     }
 

@@ -5,7 +5,6 @@ namespace UnityEngine.UI
 {
     public abstract class Graphic : UIBehaviour
     {
-        public Color color = Color.white;
     }
 
     public abstract class MaskableGraphic : Graphic

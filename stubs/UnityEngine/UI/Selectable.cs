@@ -84,11 +84,8 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public Sprite image;
 
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
-            public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
         }
 
         public class DropdownEvent : UnityEvent<int> { }
@@ -109,44 +106,13 @@ namespace UnityEngine.UI
             }
         }
 
-        public void ClearOptions()
-        {
-            options.Clear();
-            m_Value = 0;
-        }
-
         public void AddOptions(List<string> texts)
         {
             foreach (string t in texts) options.Add(new OptionData(t));
         }
-
-        public void AddOptions(List<OptionData> list)
-        {
-            options.AddRange(list);
-        }
-
-        public void RefreshShownValue() { }
     }
 
     public class Slider : Selectable
     {
-        public class SliderEvent : UnityEvent<float> { }
-
-        public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue = 0;
-        public float maxValue = 1;
-        float m_Value;
-
-        public float value
-        {
-            get { return m_Value; }
-            set
-            {
-                value = Mathf.Clamp(value, minValue, maxValue);
-                if (m_Value == value) return;
-                m_Value = value;
-                onValueChanged.Invoke(value);
-            }
-        }
     }
 }
