@@ -52,9 +52,9 @@ namespace UnityEngine
             return null;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, default);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original);
 
-        static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion rot)
+        static Object Clone(Object original)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -73,9 +73,6 @@ namespace UnityEngine
                 GameObject root = CopyTree(src, map, pairs);
                 root.name = src.name + "(Clone)";
                 foreach (var (s, d) in pairs) CopyFields(s, d, s.GetType(), map, 0);
-                if (parent != null) root.transform.SetParent(parent, false);
-                if (pos.HasValue) { root.transform.position = pos.Value; root.transform.rotation = rot; }
-                else if (worldStays && parent != null) { root.transform.position = src.transform.position; root.transform.rotation = src.transform.rotation; }
                 Player.Activate(root);
                 return map[original];
             }
