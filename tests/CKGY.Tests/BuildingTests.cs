@@ -72,9 +72,22 @@ public class BuildingTests : World
         Tap("3-2");
         Assert.Equal("示例城区公寓1号楼3层2室", Object.FindObjectOfType<RoomDataDialog>().txtRoomData.text);
         Assert.Equal("租赁人: 租户2\n入住时间: 2024/3/1\n联系电话: 13800000002", ui.txtUserInfo.text);
+        Tap("3-1");
+        Assert.Equal("", ui.txtUserInfo.text);
+        Object.Destroy(Find("One shot audio"));
+        ui.dicRoomIDListDate = null;
+        Wait(() => ui.dicRoomIDListDate != null);
+        Assert.Null(Find("One shot audio"));
         Player.SendMessage(Find("btnZCGY"), "OnMouseUpAsButton");
         Wait(() => SceneManager.GetActiveScene().name == "SceneRoom");
         Assert.Equal(ROOM_TYPE.ZONG_CAI_GONG_YU, DATA_DEFINE.dataHouse.strType);
+        foreach (var (b, type) in new[] { ("btnCKGY", ROOM_TYPE.CHUANG_KE_GONG_YU), ("btnRCGY", ROOM_TYPE.REN_CAI_GONG_YU), ("btnFWSZCGY", ROOM_TYPE.FU_WU_SHI_ZONG_CAI_GONG_YU) })
+        {
+            Player.LoadFirstScene("louZhanshiScene");
+            Player.Frame();
+            Player.SendMessage(Find(b), "OnMouseUpAsButton");
+            Assert.Equal(type, DATA_DEFINE.dataHouse.strType);
+        }
     }
 
     [Fact]
@@ -86,6 +99,7 @@ public class BuildingTests : World
         try
         {
             OpenBuilding();
+            Wait(() => Glass("3-2") == "glass4");
             Tap("3-2");
             Object.FindObjectOfType<RoomDataDialog>().btnRZ.onClick.Invoke();
             Wait(() => Object.FindObjectOfType<ItemWeiXiuRoom>() != null);
@@ -95,12 +109,14 @@ public class BuildingTests : World
             Wait(() => item.imgBaoXiuZhaoPian.sprite != null);
             item.btnWeiXiu.onClick.Invoke();
             WeiXiuXinXiDialog dlg = Object.FindObjectOfType<WeiXiuXinXiDialog>();
-            Assert.Equal(("王师傅", "暂未完成"), (dlg.txtWXName.text, dlg.txtWanChengRiQi.text));
+            Assert.Equal(("王师傅", "13900000001", "暂未完成", "卫生间水龙头漏水", "已安排师傅上门", "0"), (dlg.txtWXName.text, dlg.txtWXPhoneNum.text,
+                dlg.txtWanChengRiQi.text, dlg.txtBaoXiuMiaoShu.text, dlg.inputJinDuMiaoShu.text, dlg.inputWeiXiuJingE.text));
             dlg.dropdownWeiXiuJinDu.value = 1;
             dlg.inputJinDuMiaoShu.text = "换了阀门";
             dlg.inputWeiXiuJingE.text = "88";
             dlg.btnQueRen.onClick.Invoke();
-            Wait(() => Glass("3-2") == "glass5" && errors.Contains("维修完成"));
+            Assert.True(Player.RunUntil(() => Glass("3-2") == "glass5", 3)); // before the next 5 s poll
+            Wait(() => errors.Contains("维修完成") && errors.Contains("图片下载失败****"));
             List<RepairInfo> saved = null;
             DATA_DEFINE.getRepairRequestList(list => saved = list);
             Wait(() => saved != null);

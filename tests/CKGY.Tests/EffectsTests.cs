@@ -40,7 +40,7 @@ public class EffectsTests : World
         Assert.True(Find("label").transform.rotation == cam.rotation);
         Player.SetMouseButton(0, false);
         Player.Frame();
-        Assert.Equal(85, cam.eulerAngles.x, 3);
+        Assert.Equal(10, cam.eulerAngles.y, 3);
 
         Transform tiao = Find("tiao").transform, spinner = Find("spinner").transform;
         Player.RunFor(0.35f);
@@ -49,8 +49,19 @@ public class EffectsTests : World
         Player.RunFor(0.5f);
         Assert.Equal(0, tiao.position.y, 3);
         Assert.True(Find("sun/mainLight") != null && Find("sun/nightLight") == null);
-        Player.RunFor(9.1f);
+        Assert.Equal(291.6f, Find("sun/imgZhen").transform.localRotation.eulerAngles.z, 1);
+        Player.RunFor(8.6f);
+        Assert.NotNull(Find("sun/mainLight"));
+        Player.RunFor(0.5f);
         Assert.True(Find("sun/mainLight") == null && Find("sun/nightLight") != null);
+        Player.SetMouseButton(0, true);
+        GUIUtility.hotControl = 1;
+        Player.Frame();
+        Assert.Equal(10, cam.eulerAngles.y, 3);
+        GUIUtility.hotControl = 0;
+        Player.SetAxis("Mouse Y", 20);
+        Player.Frame();
+        Assert.Equal(15, cam.eulerAngles.x, 3);
     }
 
     [Fact]

@@ -30,10 +30,11 @@ public class FrameworkTests : World
         BuildingTests.AddRepairPrefabs();
         Scenes.Tree("DialogMgr:DialogMgr");
         (UIRootLouZhanShi.Instance = new GameObject().AddComponent<UIRootLouZhanShi>()).enabled = false;
-        DialogMgr.instance.PushDialogImmediately("Prefabs2D/WeiXiuOneRoomDialog", "302", new List<RepairInfo> { new RepairInfo() });
+        DialogMgr.instance.PushDialogImmediately("Prefabs2D/WeiXiuOneRoomDialog", "302", new List<RepairInfo> { new RepairInfo { state = REPAIR_STATE.维修完成 } });
         Object.FindObjectOfType<ItemWeiXiuRoom>().btnWeiXiu.onClick.Invoke();
         Player.Frame();
         Assert.Null(Object.FindObjectOfType<WeiXiuOneRoomDialog>());
         Assert.Equal("302室", Object.FindObjectOfType<WeiXiuXinXiDialog>().txtShiHao.text);
+        Assert.Equal(1, Object.FindObjectOfType<WeiXiuXinXiDialog>().dropdownWeiXiuJinDu.value);
     }
 }

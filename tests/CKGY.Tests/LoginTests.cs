@@ -68,6 +68,10 @@ public class LoginTests : World, IDisposable
         Player.RunFor(9.5f);
         Assert.Equal("SceneLogin", Scene);
         Wait(() => Scene == "xiaoquScene");
+        Player.LoadFirstScene("SceneLogin");
+        Player.Frame();
+        Player.Click(Find("UIRootLogin/togJiZhu"));
+        Assert.False(Player.RunUntil(() => Scene == "xiaoquScene", 12));
     }
 
     [Fact]

@@ -58,8 +58,8 @@ public class OverviewTests : World
         Scenes.AddScene("louZhanshiScene", "l");
         LoadRooms();
         Click("UIRootXiaoQu/btnFujinLouPan");
-        Click("UIRootXiaoQu/btnOpenGSJJ");
         Assert.NotNull(Object.FindObjectOfType<FuJinLouPanDialog>());
+        Click("UIRootXiaoQu/btnOpenGSJJ");
         Assert.NotNull(Object.FindObjectOfType<GongSiJianJieDialog>());
         Click("UIRootXiaoQu/btnBack");
         Assert.True(Player.quitRequested);
@@ -91,8 +91,12 @@ public class OverviewTests : World
         Click("UIRootXiaoQu/btnManYou");
         Assert.False(fly.gameObject.activeSelf);
         Assert.True(control.isAutoRotate);
+        Assert.False(animator.enabled);
         Click("UIRootXiaoQu/btnManYou");
+        Player.RunFor(1.1f);
+        Assert.True(animator.enabled);
         Player.SendMessage(fly.gameObject, "EndEvent");
+        Assert.True(fly.gameObject.activeSelf);
         Wait(() => !fly.gameObject.activeSelf);
         Assert.True(control.isAutoRotate);
         Click("UIRootXiaoQu/btnDianTi");
@@ -108,12 +112,15 @@ public class OverviewTests : World
     {
         Click("UIRootXiaoQu/btnLouXingXuanze");
         var d = Object.FindObjectOfType<ShouYeLouXingXuanZeDialog>();
-        Player.Click(d.arrTogLouXing[2].gameObject);
-        Assert.False(d.arrTogHuXing[2].gameObject.activeSelf);
-        Assert.Equal("B户型  308㎡", d.arrTogHuXing[1].GetComponentInChildren<Text>().text);
-        Player.Click(d.arrTogLouXing[0].gameObject);
-        Assert.True(d.arrTogHuXing[3].gameObject.activeSelf);
-        Assert.Equal("D户型  187㎡", d.arrTogHuXing[3].GetComponentInChildren<Text>().text);
+        Assert.Equal(new[] { "A户型  268㎡,B户型  308㎡", "A户型  92㎡,B户型  77㎡,C户型  104㎡,D户型  187㎡",
+            "A户型  168㎡,B户型  208㎡,C户型  256㎡,D户型  297㎡", "A户型  368㎡,B户型  408㎡" }, new[] { 2, 0, 1, 3 }.Select(i =>
+        {
+            Player.Click(d.arrTogLouXing[i].gameObject);
+            return string.Join(",", d.arrTogHuXing.Where(t => t.gameObject.activeSelf).Select(t => t.GetComponentInChildren<Text>().text));
+        }).ToArray());
+        d.btnClose.onClick.Invoke();
+        Player.Frame();
+        Assert.True(d == null);
     }
 
     [Fact]
@@ -123,9 +130,14 @@ public class OverviewTests : World
         Assert.Equal("东门", f101.GetComponentInChildren<TextMesh>().text);
         Assert.Null(Find("Model/objSheXiangTou/F102"));
         Player.SendMessage(f101, "OnMouseEnter");
-        Assert.Equal("u1", MonitorInfoPanel.Instance.txtUUID.text);
+        MonitorInfoPanel p = MonitorInfoPanel.Instance;
+        Assert.Equal(("F101", "东门", "u1", "127.0.0.1"), (p.txtName.text, p.txtDetail.text, p.txtUUID.text, p.txtIP.text));
         Player.SendMessage(f101, "OnMouseExit");
         Assert.False(MonitorInfoPanel.Instance.gameObject.activeSelf);
+        Player.SendMessage(f101, "OnMouseDown");
+        Assert.True(p.gameObject.activeSelf);
+        Player.SendMessage(f101, "OnMouseUp");
+        Assert.False(p.gameObject.activeSelf);
         Player.SendMessage(f101, "OnMouseUpAsButton");
         Player.SendMessage(f101, "OnMouseUpAsButton");
         Assert.Equal("该监控画面已打开", Object.FindObjectOfType<SingleBtnDialog>().txtMsg.text);
@@ -162,6 +174,8 @@ public class OverviewTests : World
         Assert.Equal("127.0.0.1", VideoPlayerPC.dicMonitorID["F102"].strIP);
         Assert.False(f101.activeSelf);
         Assert.True(f102.activeSelf);
+        Player.SendMessage(f102, "OnMouseUpAsButton");
+        Assert.Equal("rtsp://127.0.0.1/127.0.0.1", Tiles.Single().player.Path);
         VideoPlayerPC.initData("F101_u1\nF102_\nF103", markers);
         Assert.Equal("rtsp://127.0.0.1/IP", VideoPlayerPC.strVideoUrlRoot);
         Assert.Empty(VideoPlayerPC.dicMonitorID);

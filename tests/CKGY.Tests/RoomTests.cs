@@ -78,6 +78,11 @@ public class RoomTests : World
         LoadRooms();
         Assert.Equal(2, DATA_DEFINE.getItem(3, 2).ID);
         Assert.Null(DATA_DEFINE.getItem(3, 3));
+        bool unknownSaved = false;
+        DATA_DEFINE.updateRoomInfo(new Room { ID = 999 }, () => unknownSaved = true);
+        Assert.Null(Saved(3, 3));
+        Player.RunFor(1);
+        Assert.False(unknownSaved);
     }
 
     [Fact]
@@ -92,7 +97,7 @@ public class RoomTests : World
         Player.Click(ui.layHuXing.transform.GetChild(1).gameObject);
         Assert.Equal(("¥1500 ~ 9900", "B户型"), (ui.txtPrice.text, DATA_DEFINE.dataHouse.strHuXing));
         Assert.True(Find("Model/人才工寓/B户型") && !Find("Model/人才工寓/A户型"));
-        Assert.True(ui.imgDianShi.transform.GetChild(0).gameObject.activeSelf);
+        Assert.Equal("01010101010", string.Concat(ui.GetComponentsInChildren<Image>().Select(i => i.transform.GetChild(0).gameObject.activeSelf ? 1 : 0)));
         ui.btnReturn.onClick.Invoke();
         Wait(() => SceneManager.GetActiveScene().name == "xiaoquScene");
     }
@@ -110,6 +115,7 @@ public class RoomTests : World
         Top<DoubleBtnDialog>().btnOK.onClick.Invoke();
         Wait(() => !Top<LouCengXuanZeDialog>());
         Assert.Equal(ROOM_STATE.清洁, Saved(7, 2).state);
+        Assert.Equal(ROOM_STATE.清洁, DATA_DEFINE.getItem(7, 2).state);
     }
 
     [Fact]
@@ -126,6 +132,9 @@ public class RoomTests : World
         Top<DoubleBtnDialog>().btnOK.onClick.Invoke();
         Wait(() => !Top<LouCengXuanZeDialog>());
         Assert.Equal(ROOM_STATE.空置, Saved(8, 1).state);
+        SceneLoading.listLastSceneName.Add("xiaoquScene");
+        Click("UIRootRoom/btnBack");
+        Wait(() => SceneManager.GetActiveScene().name == "xiaoquScene");
     }
 
     [Fact]
@@ -134,7 +143,7 @@ public class RoomTests : World
         ItemLouCeng[] items = OpenFloors(OpenRooms(ROOM_TYPE.ZONG_CAI_GONG_YU));
         Player.Click(items[0].gameObject);
         XinXiQueRenDialog info = Top<XinXiQueRenDialog>();
-        Assert.Equal(("1701", "5200元/月", "268㎡"), (info.txtShiHao.text, info.txtJiaGe.text, info.txtMianJi.text));
+        Assert.Equal(("1701", "5200元/月", "268㎡", "轻奢", "三室两厅两卫"), (info.txtShiHao.text, info.txtJiaGe.text, info.txtMianJi.text, info.txtFengGe.text, info.txtHuXing.text));
         info.btnQueRen.onClick.Invoke();
         ZhuFangUserDialog form = Top<ZhuFangUserDialog>();
         (form.inputName.text, form.inputTYSHXYDM.text, form.inputLXFS.text) = ("张三", "3204", "13912345678");

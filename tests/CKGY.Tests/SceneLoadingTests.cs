@@ -55,5 +55,8 @@ public class SceneLoadingTests : World
         OpenAndBack("Bundle");
         Assert.Empty(SceneLoading.listLastSceneName);
         Assert.False(File.Exists(SceneLoading.getLocalPath("Bundle")));
+        File.WriteAllText(SceneLoading.getLocalPath("Bundle"), "");
+        SceneLoading.OpenScene("Bundle");
+        Wait(() => Scene == "Bundle");
     }
 }

@@ -16,9 +16,15 @@ public class SignatureCalendarTests : World
         Click("SignDialog/btnQianMing");
         var pad = UnityEngine.Object.FindObjectOfType<QianMingDialog>();
         Assert.Null(pad.rawImage.texture);
-        Player.mousePosition = new Vector3(10, 10, 0);
         Player.SetMouseButton(0, true);
-        Player.Frame();
+        var brush = typeof(QianMingDialog).GetField("brushScale", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        pad.rawImage.GetComponent<RectTransform>().sizeDelta = new Vector2(400, 400);
+        foreach (var (x, scale) in new[] { (10, 0.16f), (30, 0.14f), (190, 0.01f) })
+        {
+            Player.mousePosition = new Vector3(x, 10, 0);
+            Player.Frame();
+            Assert.Equal(scale, (float)brush.GetValue(pad), 4);
+        }
         var image = Assert.IsType<Texture2D>(pad.rawImage.texture);
         Assert.Equal(Color.white, image.GetPixel(5, 5));
         GL.Clear(false, true, Color.black); // ink on the canvas: the stand-in draws no strokes
@@ -44,7 +50,7 @@ public class SignatureCalendarTests : World
         Assert.Equal(new[] { first + now.Day - 1 }, Enumerable.Range(0, 42).Where(i => Cell(cal, i).maskImg.activeInHierarchy));
         cal.btnAddYear.onClick.Invoke();
         Assert.Equal((now.Year + 1).ToString(), cal.txtYear.text);
-        Assert.False(Cell(cal, first + now.Day - 1).maskImg.activeSelf);
+        Assert.DoesNotContain(Enumerable.Range(0, 42), i => Cell(cal, i).maskImg.activeInHierarchy);
         cal.btnSubYear.onClick.Invoke();
         Assert.Equal(now.Year.ToString(), cal.txtYear.text);
         Player.Click(Cell(cal, first).gameObject);
@@ -78,6 +84,10 @@ public class SignatureCalendarTests : World
         }
         Assert.Equal(year + "/4", cal.txtYear.text + "/" + cal.txtMonth.text);
         Assert.Equal(new DateTime(year, 4, 30), CalendarDialog.GetSelectDate());
+        Assert.Equal(DateTime.Now.Month == 4, Enumerable.Range(0, 42).Any(i => Cell(cal, i).maskImg.activeInHierarchy));
+        cal.btnClose.onClick.Invoke();
+        Player.Frame();
+        Assert.True(cal == null);
     }
 
     static CalendarDialog OpenCalendar()

@@ -45,8 +45,11 @@ public class WalkThroughTests : World
         Wait(() => cam.position == overview && roof.position.y == 40);
 
         Click("UIRootManYou/btnFengGe");
-        Player.Click(Find("DialogMgr/XuanZeZhuangXiuDialog(Clone)/c3"));
-        Assert.Equal("dizhuan2", GameObject.Find("_rishi_01_floor:pC").GetComponent<MeshRenderer>().material.mainTexture.name);
+        foreach (var (tog, tex) in new[] { ("c0", "diban1"), ("c1", "diban2"), ("c2", "dizhuan1"), ("c3", "dizhuan2") })
+        {
+            Player.Click(Find("DialogMgr/XuanZeZhuangXiuDialog(Clone)/" + tog));
+            Assert.Equal(tex, GameObject.Find("_rishi_01_floor:pC").GetComponent<MeshRenderer>().material.mainTexture.name);
+        }
 
         Click("UIRootManYou/btnBack");
         Player.Frame();
