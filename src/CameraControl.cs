@@ -35,6 +35,7 @@ public class CameraControl : MonoBehaviour
     void Update()
     {
         camerarotate();
+        AndroidCameraCrl();
     }
     void camerarotate()
     {

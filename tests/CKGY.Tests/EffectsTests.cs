@@ -62,6 +62,11 @@ public class EffectsTests : World
         Player.SetAxis("Mouse Y", 20);
         Player.Frame();
         Assert.Equal(15, cam.eulerAngles.x, 3);
+        Player.SetMouseButton(0, false);
+        float yaw = cam.eulerAngles.y;
+        Player.touches = new[] { new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(20, 0) } };
+        Player.Frame();
+        Assert.Equal(yaw + 10, cam.eulerAngles.y, 3);
     }
 
     [Fact]
