@@ -24,11 +24,7 @@ public class PPPCameraControl : MonoBehaviour
 
     public static PPPCameraControl Create(Camera camera, Transform target, Bounds bounds, float speed, float minDistance, float maxDistance, float minPitch, bool autoRotate)
     {
-        PPPCameraControl control = camera.GetComponent<PPPCameraControl>();
-        if (control == null)
-        {
-            control = camera.gameObject.AddComponent<PPPCameraControl>();
-        }
+        PPPCameraControl control = PPP.addComponent<PPPCameraControl>(camera.gameObject);
         control.bounds = bounds;
         control.setup(target, speed, minDistance, maxDistance, minPitch, autoRotate);
         return control;

@@ -7,11 +7,7 @@ public class PPPCameraControlCenter : PPPCameraControl
 {
     public static PPPCameraControlCenter Create(Camera camera, Transform target, float minDistance, float maxDistance, float minPitch, float maxPitch, float speed, bool autoRotate)
     {
-        PPPCameraControlCenter control = camera.GetComponent<PPPCameraControlCenter>();
-        if (control == null)
-        {
-            control = camera.gameObject.AddComponent<PPPCameraControlCenter>();
-        }
+        PPPCameraControlCenter control = PPP.addComponent<PPPCameraControlCenter>(camera.gameObject);
         control.maxPitch = maxPitch;
         control.setup(target, speed, minDistance, maxDistance, minPitch, autoRotate);
         return control;

@@ -26,43 +26,29 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return to(target, duration, () =>
-            {
-                float a = target.localPosition.x;
-                return p =>
-                {
-                    Vector3 v = target.localPosition;
-                    v.x = lerp(a, endValue, p);
-                    target.localPosition = v;
-                };
-            });
+            return axis(target, duration, endValue, () => target.localPosition.x,
+                x => target.localPosition = new Vector3(x, target.localPosition.y, target.localPosition.z));
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return to(target, duration, () =>
-            {
-                float a = target.localPosition.y;
-                return p =>
-                {
-                    Vector3 v = target.localPosition;
-                    v.y = lerp(a, endValue, p);
-                    target.localPosition = v;
-                };
-            });
+            return axis(target, duration, endValue, () => target.localPosition.y,
+                y => target.localPosition = new Vector3(target.localPosition.x, y, target.localPosition.z));
         }
 
         public static Tweener DOScaleX(this Transform target, float endValue, float duration)
         {
+            return axis(target, duration, endValue, () => target.localScale.x,
+                x => target.localScale = new Vector3(x, target.localScale.y, target.localScale.z));
+        }
+
+        // One component of a vector, the others left as they are each frame.
+        static Tweener axis(Transform target, float duration, float endValue, Func<float> get, Action<float> set)
+        {
             return to(target, duration, () =>
             {
-                float a = target.localScale.x;
-                return p =>
-                {
-                    Vector3 v = target.localScale;
-                    v.x = lerp(a, endValue, p);
-                    target.localScale = v;
-                };
+                float a = get();
+                return p => set(lerp(a, endValue, p));
             });
         }
 
