@@ -6,13 +6,13 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float deltaTime => Player.frameTime * Player.timeScale;
+        public static float deltaTime => Player.frameTime;
     }
 
     public static class Screen
     {
-        public static int width => Player.screenWidth;
-        public static int height => Player.screenHeight;
+        public static int width => 1920;
+        public static int height => 1080;
     }
 
     public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
@@ -40,8 +40,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => Player.mouse[button];
         public static bool GetMouseButtonUp(int button) => Player.mouseUp[button];
         public static float GetAxis(string axisName) => Player.axes.TryGetValue(axisName, out float v) ? v : 0;
-        static int Btn(KeyCode k) => k >= KeyCode.Mouse0 && k <= KeyCode.Mouse2 ? k - KeyCode.Mouse0 : -1;
-        public static bool GetKey(KeyCode key) => Btn(key) >= 0 ? GetMouseButton(Btn(key)) : Player.keys.Contains(key);
+        public static bool GetKey(KeyCode key) => key >= KeyCode.Mouse0 && key <= KeyCode.Mouse2 && GetMouseButton(key - KeyCode.Mouse0);
         public static int touchCount => Player.touches.Length;
         public static Touch[] touches => (Touch[])Player.touches.Clone();
         public static Touch GetTouch(int index) => Player.touches[index];

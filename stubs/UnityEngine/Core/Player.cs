@@ -23,9 +23,7 @@ namespace UnityEngine
         public static string dataPath = Path.Combine(AppContext.BaseDirectory, "Data");
         public static bool quitRequested;
 
-        internal static int screenWidth = 1920, screenHeight = 1080;
         internal static bool[] mouse = new bool[3], mousePrev = new bool[3], mouseUp = new bool[3];
-        internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
         internal static Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static void SetMouseButton(int button, bool down) { mouse[button] = down; }
@@ -34,7 +32,6 @@ namespace UnityEngine
         // ---- time ----
         internal static double timeD;
         internal static int frameCount;
-        internal static float timeScale = 1;
         internal static readonly Stopwatch clock = Stopwatch.StartNew();
 
         // ---- world state ----
@@ -107,7 +104,7 @@ namespace UnityEngine
         {
             try
             {
-                timeD += frameTime * timeScale;
+                timeD += frameTime;
                 frameCount++;
                 for (int i = 0; i < 3; i++) { mouseUp[i] = !mouse[i] && mousePrev[i]; mousePrev[i] = mouse[i]; }
 
@@ -199,11 +196,10 @@ namespace UnityEngine
             objects.Clear(); comps.Clear(); pendingWake.Clear(); pendingDestroy.Clear(); coroutines.Clear(); invokes.Clear();
             sceneList.Clear(); sceneInfo.Clear(); loadQueue.Clear(); prefabBuilders.Clear(); prefabs.Clear(); placeholders.Clear();
             pendingLoad = -1; activeScene = deferDepth = frameCount = 0; buildingAsset = false;
-            timeD = 0; timeScale = 1;
+            timeD = 0;
             mousePosition = Vector3.zero; touches = new Touch[0]; axes.Clear();
             mouse = new bool[3]; mousePrev = new bool[3]; mouseUp = new bool[3];
-            keys.Clear();
-            screenWidth = 1920; screenHeight = 1080; platform = RuntimePlatform.LinuxPlayer; isEditor = false; quitRequested = false;
+            platform = RuntimePlatform.LinuxPlayer; isEditor = false; quitRequested = false;
             Application.targetFrameRate = -1; GUIUtility.hotControl = 0; Random.InitState(0);
         }
 
