@@ -95,7 +95,7 @@ public class OverviewTests : World
         Click("UIRootXiaoQu/btnManYou");
         Player.RunFor(1.1f);
         Assert.True(animator.enabled);
-        Player.SendMessage(fly.gameObject, "EndEvent");
+        Player.RunFor(4.8f);
         Assert.True(fly.gameObject.activeSelf);
         Wait(() => !fly.gameObject.activeSelf);
         Assert.True(control.isAutoRotate);

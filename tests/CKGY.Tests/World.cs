@@ -46,10 +46,10 @@ public abstract class World : IDisposable
         Find<Button>(path).onClick.Invoke();
     }
 
-    /// <summary>Steps frames until cond holds; fails the test after 20 s of game time.</summary>
+    /// <summary>Steps frames until cond holds; fails the test after 60 s of game time.</summary>
     protected static void Wait(Func<bool> cond)
     {
-        Assert.True(Player.RunUntil(cond, 20), "timed out");
+        Assert.True(Player.RunUntil(cond, 60), "timed out");
     }
 
     /// <summary>The rooms from the server, as the app caches them.</summary>

@@ -116,6 +116,7 @@ namespace UnityEngine
                     if (!any) break;
                 }
                 Message("Update");
+                foreach (Animator a in comps.OfType<Animator>().ToArray()) if (!a.m_destroyed) a.Tick(frameTime);
                 RunInvokes();
                 RunRoutines(false);
                 if (loadQueue.Count > 0 && loadQueue[0].m_progress < 0.9f) loadQueue[0].m_progress = Math.Min(0.9f, loadQueue[0].m_progress + 0.3f);

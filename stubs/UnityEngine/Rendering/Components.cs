@@ -1,4 +1,4 @@
-// Stand-in for Unity's scene components and assets: TextMesh, Light, Animator, clips, audio, AssetBundle, NavMeshAgent, RectTransformUtility (plain data).
+// Stand-in for Unity's scene components and assets: TextMesh, Light, Animator (plays its first clip's events, no curves), clips, audio, AssetBundle, NavMeshAgent, RectTransformUtility (plain data).
 using System;
 using System.IO;
 
@@ -16,8 +16,24 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
+        float clipTime;
+        bool playing;
 
-        public void Rebind() { }
+        public void Rebind() { clipTime = 0; }
+
+        // Each frame while on: the controller's first clip (the default state) runs once in game time and its
+        // events reached call their functions as SendMessage does; turning on again starts it from 0.
+        internal void Tick(float dt)
+        {
+            AnimationClip clip = runtimeAnimatorController?.animationClips.Length > 0 ? runtimeAnimatorController.animationClips[0] : null;
+            if (!isActiveAndEnabled || clip == null) { playing = false; return; }
+            if (!playing) { playing = true; clipTime = 0; }
+            float from = clipTime;
+            if (from > clip.length) return;
+            clipTime += dt;
+            foreach (AnimationEvent e in clip.events)
+                if (e.time >= from && e.time < clipTime) gameObject.SendMessage(e.functionName);
+        }
     }
 
     public class RuntimeAnimatorController : Object
