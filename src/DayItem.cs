@@ -48,8 +48,7 @@ public class DayItem : PPPUIBase, IPointerClickHandler
     //设置选中状态
     public void Selected()
     {
-        // maskImg marks today; selImg marks the user's pick.
-        maskImg.SetActive(true);
+        selImg.SetActive(true);
     }
 
     public void NoSelect()

@@ -141,11 +141,12 @@ public class LouCengXuanZeDialog : UIDialogBase
         int M = dt.Month;
         int d = dt.Day;
         int endM = M + addMonth;
-        if (endM > 12)
+        if (endM > 12 || endM < 1)
         {
-            y += (endM - 1) / 12;
-            endM = (endM - 1) % 12 + 1;
+            y += (int)Math.Floor((endM - 1) / 12.0);
+            endM = ((endM - 1) % 12 + 12) % 12 + 1;
         }
+        d = Math.Min(d, DateTime.DaysInMonth(y, endM));
 
         return y + "/" + endM + "/" + d;
     }

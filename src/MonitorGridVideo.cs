@@ -69,6 +69,7 @@ public class MonitorGridVideo : PPPUIBase
                 MonitorItemTip.openCamera(str, VideoPlayerPC.dicMonitorID[str]);
             }
         }
+        setBtnAdd();
     }
 
     #endregion

@@ -248,11 +248,10 @@ public class QianMingDialog : UIDialogBase
         // the first half of the curve.
         if (a == 3)
         {
+            Vector3 center = (PositionArray[0] + PositionArray[2]) / 2;
+            PositionArray[1] = (PositionArray[1] - center) / 2 + center;
             for (int i = 0; i < num; i++)
             {
-                Vector3 center = (PositionArray[0] + PositionArray[2]) / 2;
-                PositionArray[1] = (PositionArray[1] - center) / 2 + center;
-
                 float offset = 1.0f / num * i / 2;
                 Vector3 position = Mathf.Pow(1f - offset, 2) * PositionArray[0] + 2f * (1f - offset) * offset * PositionArray[1] + Mathf.Pow(offset, 2) * PositionArray[2];
 

@@ -99,6 +99,8 @@ public class SceneLoading : UIRootBase
     private void Start()
     {
         instance = this;
+        // 重新进入时停掉上一次的下载和加载
+        StopAllCoroutines();
         imgJindu.fillAmount = 0;
 
         if (strCurrentSceneName!= null && dicSceneName_AssetBundleUrl.ContainsKey(strCurrentSceneName))
@@ -184,7 +186,7 @@ public class SceneLoading : UIRootBase
     private IEnumerator UseUnityWebRequest(string path, string strSceneName)
     {
         // A file already at the local path is reused without downloading. Paths not starting with
-        // "http" are never fetched.
+        // "http" are local bundles, loaded where they are.
         bool isDownload = false;
         string strLocalFilePath = getLocalPath(strSceneName);
         if (File.Exists(strLocalFilePath))
@@ -224,6 +226,11 @@ public class SceneLoading : UIRootBase
                         isDownload = true;
                     }
                 }
+            }
+            else
+            {
+                strLocalFilePath = path;
+                isDownload = true;
             }
         }
         if (isDownload)

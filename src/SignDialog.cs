@@ -24,7 +24,7 @@ public class SignDialog : UIDialogBase
         {
             OnBackPressed();
             DialogMgr.instance.PushDialogImmediately("Prefabs2D/ZhuFangUserDialog");
-        }else if (btnQianMing)
+        }else if (btn.Equals(btnQianMing))
         {
             DialogMgr.instance.PushDialogImmediately("QianMing/QianMingDialog", this.gameObject);
         }

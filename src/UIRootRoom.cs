@@ -120,7 +120,7 @@ public class UIRootRoom : UIRootBase
     /// </summary>
     public void onClickStyleSelect(Room info)
     {
-        decimal _min = 100000;
+        decimal _min = decimal.MaxValue;
         decimal _max = 0;
         for (int i = 0; i < DATA_DEFINE.listData.Count; i++)
         {

@@ -156,6 +156,11 @@ public class VideoPlayerPC : PPPUIBase
         base.OnClick(btn);
         if (btn.Equals(btnClose))
         {
+            // A maximized tile is restored first, so its siblings show again.
+            if (isCurrentMax)
+            {
+                OnClick(btnMax);
+            }
             PPPPool.Recycle(this.gameObject, true);
             // Cell size is restored in case this tile was maximized.
             MonitorGridVideo.Instance.getGrid().cellSize = startImageSize;
@@ -232,9 +237,8 @@ public class VideoPlayerPC : PPPUIBase
                 //添加预设
                 if (!string.IsNullOrEmpty(strCameraID))
                 {
-                    // When the list is full the oldest entry is dropped before the duplicate
-                    // check, so a full list loses one entry even if strCameraID is already in it.
-                    if (SaveDataLocal.Instance.saveData.listCameraIDYuShe.Count >= MonitorGridVideo.MAX_VIDEO)
+                    // When the list is full the oldest entry is dropped to make room for a new one.
+                    if (SaveDataLocal.Instance.saveData.listCameraIDYuShe.Count >= MonitorGridVideo.MAX_VIDEO && !SaveDataLocal.Instance.saveData.listCameraIDYuShe.Contains(strCameraID))
                     {
                         SaveDataLocal.Instance.saveData.listCameraIDYuShe.RemoveAt(0);
                     }

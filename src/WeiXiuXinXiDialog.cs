@@ -46,8 +46,11 @@ public class WeiXiuXinXiDialog : UIDialogBase
         {
             tempRepairInfo.state = (REPAIR_STATE)Enum.Parse(typeof(REPAIR_STATE), dropdownWeiXiuJinDu.options[dropdownWeiXiuJinDu.value].text);
             tempRepairInfo.strDetailState = inputJinDuMiaoShu.text;
-            decimal.TryParse(inputWeiXiuJingE.text, out decimal temp);
-            tempRepairInfo.iPrice = temp;
+            // 金额不是数字时保留原来的金额
+            if (decimal.TryParse(inputWeiXiuJingE.text, out decimal temp))
+            {
+                tempRepairInfo.iPrice = temp;
+            }
             DATA_DEFINE.updateRepairInfo(tempRepairInfo, (CMD_HTTP cmd) =>
             {
                 PPP.pppShow(false, "DATA_DEFINE.updateRepairInfo:" + cmd.strMsg);

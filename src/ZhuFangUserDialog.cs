@@ -146,8 +146,8 @@ public class ZhuFangUserDialog : UIDialogBase
             string strDanYuan = DATA_DEFINE.dataHouse.dwLouCeng + "0" + DATA_DEFINE.dataHouse.dwShiHao;
             string strMianJi = DATA_DEFINE.dataHouse.dMianJi.ToString();
             // Arguments are positional: {0}-{3} are tenant fields, {4} the room, {5}-{10} the
-            // start and end dates, and {11} and {12} both take the rent; the template currently
-            // uses only {4} to {23}, so changing the order shifts every filled value.
+            // start and end dates, and {11} and {12} both take the rent; changing the order shifts
+            // every filled value.
             string str = string.Format(
                 "                                                                            \t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\tXXXXXX租赁合同\r\n" +
                 "\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t（适用长租工寓）\r\n" +
@@ -155,6 +155,10 @@ public class ZhuFangUserDialog : UIDialogBase
                 "统一社会信用代码：XXXXXX\r\n" +
                 "联系方式：XXXXXX\r\n" +
                 "联系地址：XXXXXX。\r\n" +
+                "乙方：{0}\r\n" +
+                "统一社会信用代码：{1}\r\n" +
+                "联系方式：{2}\r\n" +
+                "联系地址：{3}。\r\n" +
                 "       2、租赁房间号：{4}\r\n" +
                 "　　第二条 房屋用途\r\n" +
                 "　　该房屋用途为 居住 。\r\n" +

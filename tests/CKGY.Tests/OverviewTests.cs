@@ -204,8 +204,22 @@ public class OverviewTests : World
         Assert.Equal(new[] { "C2", "C3", "C4", "F101", "C5", "C6" }, presets);
         Player.Click(Tiles[2].btnYuShe.gameObject);
         Assert.Equal("已存在相同的预设监控", Object.FindObjectOfType<SingleBtnDialog>().txtMsg.text);
-        Assert.Equal(5, presets.Count);
+        Assert.Equal(6, presets.Count);
         Grid.onClickYuShe();
-        Assert.Equal("F101", Tiles.Single().strCameraID);
+        VideoPlayerPC max = Tiles.Single();
+        Assert.Equal("F101", max.strCameraID);
+        MonitorItemTip.openCamera("C1", info);
+        Player.Click(max.btnMax.gameObject);
+        Player.Click(max.btnClose.gameObject);
+        Assert.Equal("C1", Tiles.Single().strCameraID);
+        Assert.False(max.isCurrentMax);
+        for (int i = 2; i <= 6; i++)
+        {
+            MonitorItemTip.openCamera("C" + i, info);
+        }
+        presets.Clear();
+        Grid.onClickYuShe();
+        Assert.Empty(Tiles);
+        Assert.True(Grid.btnAddVideo.gameObject.activeSelf);
     }
 }

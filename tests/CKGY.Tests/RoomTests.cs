@@ -97,6 +97,10 @@ public class RoomTests : World
         Player.Click(ui.layHuXing.transform.GetChild(1).gameObject);
         Assert.Equal(("¥1500 ~ 9900", "B户型"), (ui.txtPrice.text, DATA_DEFINE.dataHouse.strHuXing));
         Assert.True(Find("Model/人才工寓/B户型") && !Find("Model/人才工寓/A户型"));
+        DATA_DEFINE.listData.ForEach(r => r.dPrice += 200000);
+        Player.Click(ui.layHuXing.transform.GetChild(1).gameObject);
+        Assert.Equal("¥201500 ~ 209900", ui.txtPrice.text);
+        DATA_DEFINE.listData.ForEach(r => r.dPrice -= 200000);
         Assert.Equal("01010101010", string.Concat(ui.GetComponentsInChildren<Image>().Select(i => i.transform.GetChild(0).gameObject.activeSelf ? 1 : 0)));
         ui.btnReturn.onClick.Invoke();
         Wait(() => SceneManager.GetActiveScene().name == "xiaoquScene");
@@ -148,6 +152,7 @@ public class RoomTests : World
         ZhuFangUserDialog form = Top<ZhuFangUserDialog>();
         (form.inputName.text, form.inputTYSHXYDM.text, form.inputLXFS.text) = ("张三", "3204", "13912345678");
         form.btnQueRen.onClick.Invoke();
+        Assert.Contains("乙方：<color=red>张三</color>", Top<SignDialog>().txtBiaoDan.text);
         Assert.Contains("租赁房间号：<color=red>1701</color>", Top<SignDialog>().txtBiaoDan.text);
         Top<SignDialog>().btnZhiFu.onClick.Invoke();
         Top<ZhiFuDialog>().btnYiWanChen.onClick.Invoke();
@@ -166,7 +171,7 @@ public class RoomTests : World
         Func<string> filled = () => string.Join(" ", Regex.Matches(Top<SignDialog>().txtBiaoDan.text, "<color=red>(.*?)</color>").Select(m => m.Groups[1].Value));
         DialogMgr.instance.PushDialogImmediately("Prefabs2D/ZhuFangUserDialog");
         Top<ZhuFangUserDialog>().btnQueRen.onClick.Invoke();
-        Assert.Equal("903 2020 1 1 2020 12 1 10000 10000 5 10 10 60 50 60 50 100 5 10 10", filled());
+        Assert.Equal("张某某 11111111 11111111 11111111 903 2020 1 1 2020 12 1 10000 10000 5 10 10 60 50 60 50 100 5 10 10", filled());
         Assert.Equal("", DATA_DEFINE.dataHouse.strName);
         Top<SignDialog>().btnQuXiao.onClick.Invoke();
         Player.Frame();
@@ -176,7 +181,7 @@ public class RoomTests : World
             inputs[i].text = "v" + i;
         }
         Top<ZhuFangUserDialog>().btnQueRen.onClick.Invoke();
-        Assert.Equal("903 v4 v5 v6 v7 v8 v9 v10 v10 v11 v12 v13 60 v14 60 v15 v16 v11 v12 v13", filled());
+        Assert.Equal("v0 v1 v2 v3 903 v4 v5 v6 v7 v8 v9 v10 v10 v11 v12 v13 60 v14 60 v15 v16 v11 v12 v13", filled());
         Assert.Equal(("v0", "v1", "v2"), (DATA_DEFINE.dataHouse.strName, DATA_DEFINE.dataHouse.strIDCardNum, DATA_DEFINE.dataHouse.strPhoneNum));
     }
 }

@@ -1,4 +1,9 @@
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -58,5 +63,38 @@ public class SceneLoadingTests : World
         File.WriteAllText(SceneLoading.getLocalPath("Bundle"), "");
         SceneLoading.OpenScene("Bundle");
         Wait(() => Scene == "Bundle");
+    }
+
+    [Fact]
+    public void BundlesUnderTheDataFolderLoadFromThere()
+    {
+        Scenes.AddScene("Local", "d");
+        SceneLoading.setAssetBundleSceneNames(new[] { "Local" });
+        Directory.CreateDirectory(Application.dataPath + "/AssetBundles");
+        File.WriteAllText(Application.dataPath + "/AssetBundles/local.unity3d", "");
+        SceneLoading.OpenScene("Local");
+        Wait(() => Scene == "Local");
+    }
+
+    [Fact]
+    public void BackDuringADownloadDropsIt()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        Scenes.AddScene("Far", "f");
+        SceneLoading.setAssetBundleSceneNames(new[] { "Far" }, "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+        SceneLoading.OpenScene("Far");
+        Task<TcpClient> accept = listener.AcceptTcpClientAsync();
+        Wait(() => accept.IsCompleted);
+        Click("SceneLoading/btnBack");
+        using (TcpClient client = accept.Result)
+        {
+            client.GetStream().Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 1\r\n\r\nx"));
+            Thread.Sleep(300);
+            Wait(() => Scene == "A");
+            SceneLoading.OpenScene("B");
+            Wait(() => Scene == "B");
+        }
+        listener.Stop();
     }
 }

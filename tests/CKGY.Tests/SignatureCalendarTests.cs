@@ -47,10 +47,10 @@ public class SignatureCalendarTests : World
         DateTime now = DateTime.Now;
         Assert.Equal(now.Year + "/" + now.Month, cal.txtYear.text + "/" + cal.txtMonth.text);
         int first = (int)new DateTime(now.Year, now.Month, 1).DayOfWeek;
-        Assert.Equal(new[] { first + now.Day - 1 }, Enumerable.Range(0, 42).Where(i => Cell(cal, i).maskImg.activeInHierarchy));
+        Assert.Equal(new[] { first + now.Day - 1 }, Enumerable.Range(0, 42).Where(i => Cell(cal, i).selImg.activeInHierarchy));
         cal.btnAddYear.onClick.Invoke();
         Assert.Equal((now.Year + 1).ToString(), cal.txtYear.text);
-        Assert.DoesNotContain(Enumerable.Range(0, 42), i => Cell(cal, i).maskImg.activeInHierarchy);
+        Assert.DoesNotContain(Enumerable.Range(0, 42), i => Cell(cal, i).selImg.activeInHierarchy);
         cal.btnSubYear.onClick.Invoke();
         Assert.Equal(now.Year.ToString(), cal.txtYear.text);
         Player.Click(Cell(cal, first).gameObject);
@@ -84,7 +84,7 @@ public class SignatureCalendarTests : World
         }
         Assert.Equal(year + "/4", cal.txtYear.text + "/" + cal.txtMonth.text);
         Assert.Equal(new DateTime(year, 4, 30), CalendarDialog.GetSelectDate());
-        Assert.Equal(DateTime.Now.Month == 4, Enumerable.Range(0, 42).Any(i => Cell(cal, i).maskImg.activeInHierarchy));
+        Assert.Equal(DateTime.Now.Month == 4, Enumerable.Range(0, 42).Any(i => Cell(cal, i).selImg.activeInHierarchy));
         cal.btnClose.onClick.Invoke();
         Player.Frame();
         Assert.True(cal == null);

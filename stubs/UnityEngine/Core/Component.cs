@@ -42,6 +42,8 @@ namespace UnityEngine
             return m == null ? null : Player.StartRoutine(this, (IEnumerator)m.Invoke(this, null));
         }
 
+        public void StopAllCoroutines() => Player.StopRoutines(this, c => true);
+
         public void Invoke(string methodName, float time)
         {
             Player.invokes.Add(new Player.InvokeEntry { mb = this, name = methodName, due = Player.timeD + time });
