@@ -237,13 +237,13 @@ public class VideoPlayerPC : PPPUIBase
                 //添加预设
                 if (!string.IsNullOrEmpty(strCameraID))
                 {
-                    // When the list is full the oldest entry is dropped to make room for a new one.
-                    if (SaveDataLocal.Instance.saveData.listCameraIDYuShe.Count >= MonitorGridVideo.MAX_VIDEO && !SaveDataLocal.Instance.saveData.listCameraIDYuShe.Contains(strCameraID))
-                    {
-                        SaveDataLocal.Instance.saveData.listCameraIDYuShe.RemoveAt(0);
-                    }
                     if (!SaveDataLocal.Instance.saveData.listCameraIDYuShe.Contains(strCameraID))
                     {
+                        // When the list is full the oldest entry is dropped to make room for the new one.
+                        if (SaveDataLocal.Instance.saveData.listCameraIDYuShe.Count >= MonitorGridVideo.MAX_VIDEO)
+                        {
+                            SaveDataLocal.Instance.saveData.listCameraIDYuShe.RemoveAt(0);
+                        }
                         SaveDataLocal.Instance.saveData.listCameraIDYuShe.Add(strCameraID);
                         txtBtnYuShe.text = "取消预设";
                         SaveDataLocal.Instance.save();
