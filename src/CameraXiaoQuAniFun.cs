@@ -9,11 +9,11 @@ public class CameraXiaoQuAniFun : MonoBehaviour
         // camera's pose.
         transform.DOKill();
         transform.GetComponent<Animator>().enabled = false;
-        transform.DOMove(UnityEngine.Camera.main.transform.position, 1);
-        transform.GetComponent<Camera>().fieldOfView = UnityEngine.Camera.main.fieldOfView;
-        transform.DORotate(UnityEngine.Camera.main.transform.rotation.eulerAngles, 1).OnComplete(()=> {
+        transform.DOMove(Camera.main.transform.position, 1);
+        transform.GetComponent<Camera>().fieldOfView = Camera.main.fieldOfView;
+        transform.DORotate(Camera.main.transform.rotation.eulerAngles, 1).OnComplete(()=> {
             gameObject.SetActive(false);
-            UnityEngine.Camera.main.GetComponent<PPPCameraControl>().isAutoRotate = true;
+            Camera.main.GetComponent<PPPCameraControl>().isAutoRotate = true;
         });
     }
 }

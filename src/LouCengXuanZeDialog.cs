@@ -50,7 +50,7 @@ public class LouCengXuanZeDialog : UIDialogBase
                     {
                         if (isOK)
                         {
-                            Room roomInfo = PPP.CloneWithJson(info) as Room;
+                            Room roomInfo = PPP.CloneWithJson(info);
                             roomInfo.state = ROOM_STATE.清洁;
                             DATA_DEFINE.updateRoomInfo(roomInfo, () =>
                             {
@@ -70,7 +70,7 @@ public class LouCengXuanZeDialog : UIDialogBase
                     {
                         if (isOK)
                         {
-                            Room roomInfo = PPP.CloneWithJson(info) as Room;
+                            Room roomInfo = PPP.CloneWithJson(info);
                             roomInfo.state = ROOM_STATE.空置;
                             DATA_DEFINE.updateRoomInfo(roomInfo, () =>
                             {

@@ -61,7 +61,7 @@ public class PPPGameConfig
         isDemo = true;
         // The login handlers exist only after this constructor has run, so some member of this
         // class must be used before a login fires.
-        UIRootLogin.actionOnLogin = (CKGY.Models.Account account) =>
+        UIRootLogin.actionOnLogin = (Account account) =>
         {
             // Each entry ends with \r\n. The list is assigned before the scene is opened.
             VideoPlayerPC.strMonitorSet = "" +

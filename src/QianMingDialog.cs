@@ -312,7 +312,7 @@ public class QianMingDialog : UIDialogBase
                 //计算速度变化幅度，speedCha[3]-speedCha[0]是四个点中画笔大小的变化程度，  
                 //由于绘制过程只计算2至3点之间的位置，两个不同大小画笔绘制曲线过程中速度差为speedCha[3]-speedCha[0]。  
                 //如果speedCha[3]-speedCha[0]为正数，则变大。否则变小。  
-                float speedCha = (float)(speedArray[3] - speedArray[0]) / num;
+                float speedCha = (speedArray[3] - speedArray[0]) / num;
                 float randomOffset = UnityEngine.Random.Range(-targetPosOffset, targetPosOffset);
                 DrawBrush(texRender, (int)(position.x + randomOffset), (int)(position.y + randomOffset), brushTypeTexture, brushColor, SetScale(speedArray[0] + speedCha * i));
             }

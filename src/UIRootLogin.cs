@@ -34,14 +34,14 @@ public class UIRootLogin : UIRootBase
             var processes = Process.GetProcessesByName("osk");
             if (processes.Length > 0)
             {
-                foreach (var process in processes.Cast<Process>().Where(c => !c.HasExited))
+                foreach (var process in processes.Where(c => !c.HasExited))
                 {
                     process.Kill();
                 }
             }
 
             //先登录成功，再往后走
-            HttpHelper.accountLogin(inputAccount.text, inputPassword.text, togJiZhu.isOn, (CKGY.Models.Account account) =>
+            HttpHelper.accountLogin(inputAccount.text, inputPassword.text, togJiZhu.isOn, (Account account) =>
               {
                   if (actionOnLogin != null)
                   {
@@ -162,7 +162,7 @@ public class UIRootLogin : UIRootBase
         var processes = Process.GetProcessesByName("osk");
         if (processes.Length>0)
         {
-            foreach (var process in processes.Cast<Process>().Where(c => c.HasExited))
+            foreach (var process in processes.Where(c => c.HasExited))
             {
                 process.Start();
             }

@@ -84,7 +84,7 @@ public class VideoPlayerPC : PPPUIBase
         for (int i = 1; i < values.Length; i++)
         {
             string[] tempValues = values[i].Split('_');
-            var info = new VideoPlayerPC.CMD_VIDEO();
+            var info = new CMD_VIDEO();
             string monitorId = "";
             if (tempValues.Length >= 1 && !string.IsNullOrEmpty(tempValues[0]))
             {

@@ -33,7 +33,7 @@ public class ZhiFuDialog : UIDialogBase
                 PPP.pppShow(true, null);
                 return;
             }
-            temp = PPP.CloneWithJson(temp) as Room;
+            temp = PPP.CloneWithJson(temp);
             temp.state = DATA_DEFINE.dataHouse.state;
             temp.strName = DATA_DEFINE.dataHouse.strName;
             temp.strPhoneNum = DATA_DEFINE.dataHouse.strPhoneNum;

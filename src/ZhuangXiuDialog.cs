@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class ZhuangXiuDialog : MonoBehaviour
 {
@@ -17,19 +18,19 @@ public class ZhuangXiuDialog : MonoBehaviour
         objJiadian = transform.Find("Viewport/Content/objJiadian").gameObject;
         objyinzhuang = transform.Find("Viewport/Content/objyinzhuang").gameObject;
         objruanzhuang = transform.Find("Viewport/Content/objruanzhuang").gameObject;
-        objJiaju.transform.Find("btnXiala").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
+        objJiaju.transform.Find("btnXiala").GetComponent<Button>().onClick.AddListener(() =>
         {
             OnClickXiala(objJiaju);
         });
-        objJiadian.transform.Find("btnXiala").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
+        objJiadian.transform.Find("btnXiala").GetComponent<Button>().onClick.AddListener(() =>
         {
             OnClickXiala(objJiadian);
         });
-        objyinzhuang.transform.Find("btnXiala").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
+        objyinzhuang.transform.Find("btnXiala").GetComponent<Button>().onClick.AddListener(() =>
         {
             OnClickXiala(objyinzhuang);
         });
-        objruanzhuang.transform.Find("btnXiala").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
+        objruanzhuang.transform.Find("btnXiala").GetComponent<Button>().onClick.AddListener(() =>
         {
             OnClickXiala(objruanzhuang);
         });

@@ -12,7 +12,7 @@ public class DATA_DEFINE
     #region 公共flag
     public static string strUrlRoot
     {
-        get { return System.Environment.GetEnvironmentVariable("CKGY_URL_ROOT") ?? "http://rooms.example:10001"; }
+        get { return Environment.GetEnvironmentVariable("CKGY_URL_ROOT") ?? "http://rooms.example:10001"; }
     }
     #endregion
 
