@@ -239,8 +239,7 @@ public class CalendarDialog : UIDialogBase
     //获取日历中的天数；
     public int DaysFromMonth(int _year, int _month)
     {
-        int days = DateTime.DaysInMonth(_year, _month);
-        return days;
+        return DateTime.DaysInMonth(_year, _month);
     }
 
     public DayItem CearteItem()

@@ -93,10 +93,8 @@ public class CameraControl : MonoBehaviour
         }
         if (Input.GetTouch(0).phase == TouchPhase.Moved)
         {
-            float mouseX = 0;
-            float mouseY = 0;
-            mouseX = Input.GetTouch(0).deltaPosition.x;
-            mouseY = Input.GetTouch(0).deltaPosition.y;
+            float mouseX = Input.GetTouch(0).deltaPosition.x;
+            float mouseY = Input.GetTouch(0).deltaPosition.y;
 
             // Same orbit and pitch limits as the mouse, at 0.5 degrees per pixel of touch
             // movement.

@@ -57,7 +57,7 @@ public class CameraManyou : MonoBehaviour
     {
         if(!pos.Equals(Vector3.zero) )
         {
-            transform.DOLocalMove(pos, ManyouSpeed).OnComplete(new TweenCallback(delegate
+            transform.DOLocalMove(pos, ManyouSpeed).OnComplete(() =>
             {
                 // Waypoints are read by reflection from public fields named "Pos" and "Rot" plus
                 // the index. The tour ends at the first missing pair, after 12, or at a zero
@@ -73,13 +73,10 @@ public class CameraManyou : MonoBehaviour
                 Vector3 rot1 = (Vector3)rotField.GetValue(this);
                 PointIndex++;
                 ManYouStart(pos1, rot1);
-            }));
+            });
             // One hundredth of a second shorter, so the turn finishes before the move's callback
             // starts the next leg.
-            transform.DOLocalRotate(rot, ManyouSpeed - 0.01f).OnComplete(new TweenCallback(delegate
-            {
-                return;
-            }));
+            transform.DOLocalRotate(rot, ManyouSpeed - 0.01f);
         }
         else
         {

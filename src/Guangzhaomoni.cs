@@ -16,12 +16,12 @@ public class Guangzhaomoni : MonoBehaviour
     }
     public void MoniRizhao() 
     {
-        nightLight.gameObject.SetActive(false);
+        nightLight.SetActive(false);
         mainLight.gameObject.SetActive(true);
         // When the rotation completes, the scene switches from the sun light to the night light.
         mainLight.transform.DOLocalRotate(new Vector3(180, -30, 0), 10, RotateMode.Fast).OnComplete(() =>
         {
-            nightLight.gameObject.SetActive(true);
+            nightLight.SetActive(true);
             mainLight.gameObject.SetActive(false);
         });
     }

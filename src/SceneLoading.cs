@@ -58,7 +58,6 @@ public class SceneLoading : UIRootBase
             }
             else
             {
-                SceneManager.GetActiveScene();
                 listLastSceneName.Add(SceneManager.GetActiveScene().name);
             }
             strCurrentSceneName = name;
@@ -72,7 +71,6 @@ public class SceneLoading : UIRootBase
             {
                 listLastSceneName.RemoveAt(listLastSceneName.Count - 1);
             }
-            SceneManager.GetActiveScene();
             strCurrentSceneName = SceneManager.GetActiveScene().name;
         }
     }
@@ -177,7 +175,6 @@ public class SceneLoading : UIRootBase
             {
                 listLastSceneName.RemoveAt(listLastSceneName.Count - 1);
             }
-            SceneManager.GetActiveScene();
             strCurrentSceneName = SceneManager.GetActiveScene().name;
         }
     }
@@ -237,7 +234,7 @@ public class SceneLoading : UIRootBase
         {
             // The bundle must be loaded before LoadSceneAsync can find the scene. It stays loaded
             // until the next bundle scene's Start unloads everything.
-            AssetBundle ab = AssetBundle.LoadFromFile(strLocalFilePath);
+            AssetBundle.LoadFromFile(strLocalFilePath);
             //下载完毕，进行场景加载
             StartCoroutine(Load(strSceneName));
         }

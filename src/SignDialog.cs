@@ -37,7 +37,6 @@ public class SignDialog : UIDialogBase
         {
             return;
         }
-        string tempStr = sceneData[0].ToString();
-        txtBiaoDan.text = tempStr;
+        txtBiaoDan.text = sceneData[0].ToString();
     }
 }

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -108,10 +107,9 @@ public class UIRootLogin : UIRootBase
                 eventTrigger2 = inputPassword.gameObject.AddComponent<EventTrigger>();
             }
 
-            UnityAction<BaseEventData> action = new UnityAction<BaseEventData>(OnClickInput);
             EventTrigger.Entry entry = new EventTrigger.Entry();
             entry.eventID = EventTriggerType.PointerClick;
-            entry.callback.AddListener(action);
+            entry.callback.AddListener(OnClickInput);
 
             // Both fields share one entry, so a click in either opens the keyboard.
             eventTrigger1.triggers.Add(entry);

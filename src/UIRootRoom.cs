@@ -148,15 +148,15 @@ public class UIRootRoom : UIRootBase
             Model.transform.GetChild(i).gameObject.SetActive(false);
         }
         Model.transform.Find(info.strType).gameObject.SetActive(true);
-        for (int i = 0; i < Model.transform.Find(info.strType).transform.childCount; i++)
+        for (int i = 0; i < Model.transform.Find(info.strType).childCount; i++)
         {
-            Model.transform.Find(info.strType).transform.GetChild(i).gameObject.SetActive(false);
+            Model.transform.Find(info.strType).GetChild(i).gameObject.SetActive(false);
         }
         // If no child matches strHuXing, the type node stays shown with all its children hidden.
-        if (Model.transform.Find(info.strType).transform.Find(info.strHuXing) != null)
+        if (Model.transform.Find(info.strType).Find(info.strHuXing) != null)
         {
-            Model.transform.Find(info.strType).transform.Find(info.strHuXing).gameObject.SetActive(true);
-            Model.transform.Find(info.strType).transform.Find(info.strHuXing).gameObject.transform.position = Vector3.zero;
+            Model.transform.Find(info.strType).Find(info.strHuXing).gameObject.SetActive(true);
+            Model.transform.Find(info.strType).Find(info.strHuXing).position = Vector3.zero;
         }
         // Child 0 of each icon is shown when the amenity flag is false and hidden when it is true.
         imgWuXian.transform.GetChild(0).gameObject.SetActive(!info.isWuXian);

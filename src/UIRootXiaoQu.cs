@@ -154,10 +154,10 @@ public class UIRootXiaoQu : UIRootBase
         if (btn.Equals(btnDianTi)) {
             // Each object flips from its own current state, so which objects end up visible
             // depends on their states before the press.
-            objGaoLou.gameObject.SetActive(!objGaoLou.activeInHierarchy);
-            objDianTi.gameObject.SetActive(!objDianTi.activeInHierarchy);
-            objTouMingLou.gameObject.SetActive(!objTouMingLou.activeInHierarchy);
-            objSheXiangTou.gameObject.SetActive(!objSheXiangTou.activeInHierarchy);
+            objGaoLou.SetActive(!objGaoLou.activeInHierarchy);
+            objDianTi.SetActive(!objDianTi.activeInHierarchy);
+            objTouMingLou.SetActive(!objTouMingLou.activeInHierarchy);
+            objSheXiangTou.SetActive(!objSheXiangTou.activeInHierarchy);
             // Tweens scale X between 0 and 1 over 0.3 s. A press mid-tween sees a value like 0.4,
             // which is not 0, so the target becomes 0.
             imgDianTi1.transform.DOScaleX(imgDianTi1.transform.localScale.x == 0 ? 1 : 0, 0.3f);

@@ -68,8 +68,7 @@ public class WeiXiuXinXiDialog : UIDialogBase
             PPP.pppShow(false, "数据错误");
             return;
         }
-        string tempShiHao = sceneData[0].ToString() + "室";
-        txtShiHao.text = tempShiHao;
+        txtShiHao.text = sceneData[0].ToString() + "室";
         RepairInfo temp = sceneData[1] as RepairInfo;
         tempRepairInfo = temp;
 

@@ -11,17 +11,17 @@ public class ZhuangxiuItem : MonoBehaviour, IPointerClickHandler
     /// </summary>
     public void OnPointerClick(PointerEventData eventData)
     {
-        ZhuangxiuPingPaiItem.gameObject.SetActive(false);
-        ZhuangxiuPingPaiItem2.gameObject.SetActive(false);
+        ZhuangxiuPingPaiItem.SetActive(false);
+        ZhuangxiuPingPaiItem2.SetActive(false);
 
         // pointerEnter is the object under the pointer, so the child names must match exactly.
         if (eventData.pointerEnter.name.Equals("imgChuang"))
         {
-            ZhuangxiuPingPaiItem.gameObject.SetActive(true);
+            ZhuangxiuPingPaiItem.SetActive(true);
         }
         if (eventData.pointerEnter.name.Equals("imgKongTiao"))
         {
-            ZhuangxiuPingPaiItem2.gameObject.SetActive(true);
+            ZhuangxiuPingPaiItem2.SetActive(true);
         }
     }
 }
