@@ -74,7 +74,7 @@ public class CalendarDialog : UIDialogBase
         {
             for (int x = 0; x < 7; x++)
             {
-                DayItem item = CearteItem();
+                DayItem item = CreateItem();
                 item.SetPosition(x, y);
                 dayList.Add(item);
             }
@@ -242,7 +242,7 @@ public class CalendarDialog : UIDialogBase
         return DateTime.DaysInMonth(_year, _month);
     }
 
-    public DayItem CearteItem()
+    public DayItem CreateItem()
     {
         DayItem item = null;
         // Returns null when the pool gives no object. DayItem is added when the pooled prefab

@@ -36,10 +36,10 @@ public class CameraManyou : MonoBehaviour
     public Vector3 Rot12;
     public int PointIndex;
 
-    public static CameraManyou Inatance;
+    public static CameraManyou Instance;
     public void Start()
     {
-        Inatance=this;
+        Instance=this;
         Zhanshi();
     }
 

@@ -40,9 +40,9 @@ public class DayItem : PPPUIBase, IPointerClickHandler
     }
 
     //设置坐标
-    public void SetPosition(int _rowIndex, int _columnIndex)
+    public void SetPosition(int _columnIndex, int _rowIndex)
     {
-        this.transform.localPosition = new Vector3(xOffset + _rowIndex * spacing, yOffset - _columnIndex * spacing);
+        this.transform.localPosition = new Vector3(xOffset + _columnIndex * spacing, yOffset - _rowIndex * spacing);
     }
 
     //设置选中状态

@@ -13,7 +13,7 @@ public class LouCengXuanZeDialog : UIDialogBase
     {
         base.OnSceneActivated(sceneData);
         PPPPool.RecycleChilds(lay.gameObject);
-        List<Room> listItemInfo = getListItemDataByLouCengAndHuXing(DATA_DEFINE.dataHouse.strType, DATA_DEFINE.dataHouse.strHuXing);
+        List<Room> listItemInfo = getListItemDataByTypeAndHuXing(DATA_DEFINE.dataHouse.strType, DATA_DEFINE.dataHouse.strHuXing);
         for (int i = 0; i < listItemInfo.Count; i++)
         {
             Room info = listItemInfo[i];
@@ -26,7 +26,7 @@ public class LouCengXuanZeDialog : UIDialogBase
             item.txtLouCeng.text = info.dwLouCeng + "0" + info.dwShiHao;
             item.txtPrice.text = "¥" + info.dPrice;
             item.txtJiRenJian.text = info.strHuXingDetail;
-            Button temp = item.GetComponent<Button>();
+            Button btn = item.GetComponent<Button>();
             bool canZuShouQing = info.state == ROOM_STATE.清洁;
             bool canTuiFang = info.state == ROOM_STATE.出租;
             string tempDesc = "未租";
@@ -41,10 +41,10 @@ public class LouCengXuanZeDialog : UIDialogBase
 
             item.txtRoomState.text = tempDesc;
 
-            temp.onClick.RemoveAllListeners();
+            btn.onClick.RemoveAllListeners();
             if (canTuiFang)
             {
-                temp.onClick.AddListener(() =>
+                btn.onClick.AddListener(() =>
                 {
                     Action<bool> tempAction = (bool isOK) =>
                     {
@@ -64,7 +64,7 @@ public class LouCengXuanZeDialog : UIDialogBase
             }
             else if (canZuShouQing)
             {
-                temp.onClick.AddListener(() =>
+                btn.onClick.AddListener(() =>
                 {
                     Action<bool> tempAction = (bool isOK) =>
                     {
@@ -84,7 +84,7 @@ public class LouCengXuanZeDialog : UIDialogBase
             }
             else
             {
-                temp.onClick.AddListener(() =>
+                btn.onClick.AddListener(() =>
                 {
                     OnBackPressed();
                     DialogMgr.instance.PushDialogImmediately("Prefabs2D/XinXiQueRenDialog", info);
@@ -121,7 +121,7 @@ public class LouCengXuanZeDialog : UIDialogBase
         return null;
     }
 
-    public List<Room> getListItemDataByLouCengAndHuXing(string strType, string strHuXing)
+    public List<Room> getListItemDataByTypeAndHuXing(string strType, string strHuXing)
     {
         List<Room> temp = new List<Room>();
         for (int i = 0; i < DATA_DEFINE.listData.Count; i++)

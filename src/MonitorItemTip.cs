@@ -151,10 +151,10 @@ public class MonitorItemTip : PPPUIBase
         PPP.showModel(false, "Model");
         PPP.showModel(false, "Windows");
 
-        PPPCameraControl ppp = Camera.main.GetComponent<PPPCameraControl>();
-        if (ppp.isAutoRotate)
+        PPPCameraControl cameraControl = Camera.main.GetComponent<PPPCameraControl>();
+        if (cameraControl.isAutoRotate)
         {
-            ppp.isAutoRotate = false;
+            cameraControl.isAutoRotate = false;
         }
     }
 

@@ -25,9 +25,9 @@ public class QianMingDialog : UIDialogBase
     Vector3[] PositionArray1 = new Vector3[4];
     float[] speedArray = new float[4];
     public int num = 50;
-    int a = 0;
-    int b = 0;
-    int s = 0;
+    int positionCount = 0;
+    int positionCount1 = 0;
+    int speedCount = 0;
 
     Vector3 startPosition = Vector3.zero;
     Vector3 endPosition = Vector3.zero;
@@ -39,11 +39,11 @@ public class QianMingDialog : UIDialogBase
 
         // Sized to the screen because DrawBrush normalises by Screen.width and Screen.height.
         texRender = new RenderTexture(Screen.width, Screen.height, 24, RenderTextureFormat.ARGB32);
-        r = rawImage.GetComponent<RectTransform>().rect;
+        imageRect = rawImage.GetComponent<RectTransform>().rect;
         // Only the size of the image rectangle is used; its position is dropped.
-        r.x = 0;
-        r.y = 0;
-        screenShot = new Texture2D((int)r.width, (int)r.height, TextureFormat.RGB24, false);
+        imageRect.x = 0;
+        imageRect.y = 0;
+        screenShot = new Texture2D((int)imageRect.width, (int)imageRect.height, TextureFormat.RGB24, false);
     }
 
     public Button btnQueRen;
@@ -112,9 +112,9 @@ public class QianMingDialog : UIDialogBase
         // Resetting the counters drops the buffered points, so the next stroke does not curve back
         // to the last one.
         startPosition = Vector3.zero;
-        a = 0;
-        b = 0;
-        s = 0;
+        positionCount = 0;
+        positionCount1 = 0;
+        speedCount = 0;
     }
     /// <summary>
     /// 按照速度设置画笔缩放
@@ -154,7 +154,7 @@ public class QianMingDialog : UIDialogBase
             endPosition = pos;
             float distance = Vector3.Distance(startPosition, endPosition);
             brushScale = SetScale(distance);
-            ThreeOrderBézierCurse(pos, distance, 4.5f);
+            ThreeOrderBezierCurve(pos, distance, 4.5f);
             startPosition = endPosition;
             lastDistance = distance;
             
@@ -217,7 +217,7 @@ public class QianMingDialog : UIDialogBase
         GL.PopMatrix();
     }
 
-    Rect r;
+    Rect imageRect;
     Texture2D screenShot;
 
 
@@ -226,7 +226,7 @@ public class QianMingDialog : UIDialogBase
         RenderTexture.active = texRender;
         // Copies the image-sized rectangle centred on the screen. On 1920x1080 with an 800x400
         // image it starts at (560, 340). ReadPixels reads from RenderTexture.active.
-        screenShot.ReadPixels(new Rect(Screen.width*0.5f - r.width/2, Screen.height*0.5f -r.height/2 , r.width, r.height), 0, 0);
+        screenShot.ReadPixels(new Rect(Screen.width*0.5f - imageRect.width/2, Screen.height*0.5f -imageRect.height/2 , imageRect.width, imageRect.height), 0, 0);
         screenShot.Apply();
         rawImage.texture = screenShot;
     }
@@ -240,13 +240,13 @@ public class QianMingDialog : UIDialogBase
     /// <summary>  
     /// 二阶贝塞尔曲线  
     /// </summary>  
-    public void TwoOrderBézierCurse(Vector3 pos, float distance)
+    public void TwoOrderBezierCurve(Vector3 pos, float distance)
     {
-        PositionArray[a] = pos;
-        a++;
+        PositionArray[positionCount] = pos;
+        positionCount++;
         // Keeps a sliding window of three points. Once it is full, each call stamps num dabs over
         // the first half of the curve.
-        if (a == 3)
+        if (positionCount == 3)
         {
             Vector3 center = (PositionArray[0] + PositionArray[2]) / 2;
             PositionArray[1] = (PositionArray[1] - center) / 2 + center;
@@ -255,13 +255,13 @@ public class QianMingDialog : UIDialogBase
                 float offset = 1.0f / num * i / 2;
                 Vector3 position = Mathf.Pow(1f - offset, 2) * PositionArray[0] + 2f * (1f - offset) * offset * PositionArray[1] + Mathf.Pow(offset, 2) * PositionArray[2];
 
-                float Offset = (distance - lastDistance) / num;
-                DrawBrush(texRender, (int)position.x, (int)position.y, brushTypeTexture, brushColor, SetScale(lastDistance + Offset * i));
+                float scaleStep = (distance - lastDistance) / num;
+                DrawBrush(texRender, (int)position.x, (int)position.y, brushTypeTexture, brushColor, SetScale(lastDistance + scaleStep * i));
 
             }
             PositionArray[0] = PositionArray[1];
             PositionArray[1] = PositionArray[2];
-            a = 2;
+            positionCount = 2;
         }
         else
         {
@@ -274,17 +274,17 @@ public class QianMingDialog : UIDialogBase
     /// <param name="pos">当前光标位置</param>  
     /// <param name="distance">当前和上一个点之前的距离差</param>  
     /// <param name="targetPosOffset">目标位置偏移（越大则绘制效果越窄，可以自行调整）</param>  
-    private void ThreeOrderBézierCurse(Vector3 pos, float distance, float targetPosOffset)
+    private void ThreeOrderBezierCurve(Vector3 pos, float distance, float targetPosOffset)
     {
-        PositionArray1[b] = pos;
-        b++;
+        PositionArray1[positionCount1] = pos;
+        positionCount1++;
         //速度，即当前和上一个点之前的距离差  
-        speedArray[s] = distance;
-        s++;
+        speedArray[speedCount] = distance;
+        speedCount++;
         // Once four points are buffered, a curve is drawn through them. Before that, each call
         // stamps one dab at the newest point, so the first three samples of a stroke appear as
         // separate dots.
-        if (b == 4)
+        if (positionCount1 == 4)
         {
             //记录 第二、三个元素信息  
             Vector3 position1 = PositionArray1[1];
@@ -327,8 +327,8 @@ public class QianMingDialog : UIDialogBase
             speedArray[2] = speedArray[3];
 
             // Keeping three points means every following sample completes a new window at once.
-            b = 3;
-            s = 3;
+            positionCount1 = 3;
+            speedCount = 3;
         }
         else
         {

@@ -67,16 +67,16 @@ public class UIRootLouZhanShi : UIRootBase
         weixiuAudio = Resources.Load<AudioClip>("weixiu");
 
         // Total counts every room in the list; only rooms in the rented state count as rented.
-        int cntTimes = DATA_DEFINE.listData.Count;
-        int cnt = 0;
+        int cntTotal = DATA_DEFINE.listData.Count;
+        int cntRented = 0;
         for (int i = 0; i < DATA_DEFINE.listData.Count; i++)
         {
             if (DATA_DEFINE.listData[i].state == ROOM_STATE.出租)
             {
-                cnt++;
+                cntRented++;
             }
         }
-        txtInfo.text = "实时租赁信息\n总数: " + cntTimes + "套\n已租: " + cnt + "套";
+        txtInfo.text = "实时租赁信息\n总数: " + cntTotal + "套\n已租: " + cntRented + "套";
         txtUserInfo.text = "";
 
         // The building model is looked up by path, replacing whatever was assigned in the

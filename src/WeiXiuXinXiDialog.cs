@@ -47,9 +47,9 @@ public class WeiXiuXinXiDialog : UIDialogBase
             tempRepairInfo.state = (REPAIR_STATE)Enum.Parse(typeof(REPAIR_STATE), dropdownWeiXiuJinDu.options[dropdownWeiXiuJinDu.value].text);
             tempRepairInfo.strDetailState = inputJinDuMiaoShu.text;
             // 金额不是数字时保留原来的金额
-            if (decimal.TryParse(inputWeiXiuJingE.text, out decimal temp))
+            if (decimal.TryParse(inputWeiXiuJingE.text, out decimal price))
             {
-                tempRepairInfo.iPrice = temp;
+                tempRepairInfo.iPrice = price;
             }
             DATA_DEFINE.updateRepairInfo(tempRepairInfo, (CMD_HTTP cmd) =>
             {

@@ -27,24 +27,24 @@ public class ZhiFuDialog : UIDialogBase
         {
             DATA_DEFINE.dataHouse.state = ROOM_STATE.出租;
             DATA_DEFINE.dataHouse.strDateIn = DateTime.Now.ToString("yyyy/M/d");
-            Room temp = DATA_DEFINE.getItem(DATA_DEFINE.dataHouse.dwLouCeng, DATA_DEFINE.dataHouse.dwShiHao);
-            if (temp == null)
+            Room room = DATA_DEFINE.getItem(DATA_DEFINE.dataHouse.dwLouCeng, DATA_DEFINE.dataHouse.dwShiHao);
+            if (room == null)
             {
                 PPP.pppShow(true, null);
                 return;
             }
-            temp = PPP.CloneWithJson(temp);
-            temp.state = DATA_DEFINE.dataHouse.state;
-            temp.strName = DATA_DEFINE.dataHouse.strName;
-            temp.strPhoneNum = DATA_DEFINE.dataHouse.strPhoneNum;
-            temp.strIDCardNum = DATA_DEFINE.dataHouse.strIDCardNum;
-            temp.strDateIn = DATA_DEFINE.dataHouse.strDateIn;
-            temp.dwZuLinYueShu = DATA_DEFINE.dataHouse.dwZuLinYueShu;
-            temp.dShui = DATA_DEFINE.dataHouse.dShui;
-            temp.dDian = DATA_DEFINE.dataHouse.dDian;
-            temp.strOtherInfo = DATA_DEFINE.dataHouse.strOtherInfo;
+            room = PPP.CloneWithJson(room);
+            room.state = DATA_DEFINE.dataHouse.state;
+            room.strName = DATA_DEFINE.dataHouse.strName;
+            room.strPhoneNum = DATA_DEFINE.dataHouse.strPhoneNum;
+            room.strIDCardNum = DATA_DEFINE.dataHouse.strIDCardNum;
+            room.strDateIn = DATA_DEFINE.dataHouse.strDateIn;
+            room.dwZuLinYueShu = DATA_DEFINE.dataHouse.dwZuLinYueShu;
+            room.dShui = DATA_DEFINE.dataHouse.dShui;
+            room.dDian = DATA_DEFINE.dataHouse.dDian;
+            room.strOtherInfo = DATA_DEFINE.dataHouse.strOtherInfo;
 
-            DATA_DEFINE.updateRoomInfo(temp, () =>
+            DATA_DEFINE.updateRoomInfo(room, () =>
             {
                 DATA_DEFINE.dataHouse = new Room();
                 SceneLoading.OpenScene("xiaoquScene");
