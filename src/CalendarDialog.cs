@@ -88,23 +88,23 @@ public class CalendarDialog : UIDialogBase
         int days = DaysFromMonth(year, month);//获取当月的天数
         // DayOfWeek counts Sunday as 0, so column 0 is Sunday. A month starting on Wednesday gives
         // 3, and day 1 lands in cell 3.
-        int otherDay = (int)WeekFromDay(year, month);//获取当月第一天是星期几
+        int firstDayColumn = (int)WeekFromDay(year, month);//获取当月第一天是星期几
         txtYear.text = year.ToString();
         txtMonth.text = month.ToString();
 
         for (int i = 0; i < dayList.Count; i++)
         {
-            // With otherDay 3 and 30 days, cells 0–2 and 33–41 are hidden.
-            if (i < otherDay || (i >= (otherDay + days)))
+            // With firstDayColumn 3 and 30 days, cells 0–2 and 33–41 are hidden.
+            if (i < firstDayColumn || (i >= (firstDayColumn + days)))
             {
                 dayList[i].Hide();
                 continue;
             }
-            dayList[i].SetDay(i - otherDay + 1);
+            dayList[i].SetDay(i - firstDayColumn + 1);
             dayList[i].NoSelect();
 
             // Today is marked only when the shown year and month are the current ones.
-            if ((i - otherDay + 1) == DateTime.Now.Day)
+            if ((i - firstDayColumn + 1) == DateTime.Now.Day)
             {
                 if (year == DateTime.Now.Year)
                 {

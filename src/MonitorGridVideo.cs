@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class MonitorGridVideo : PPPUIBase
 {
 
-    //uiancher
+    //ui anchor
 
     public const int MAX_VIDEO = 6;
 

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class VideoPlayerPC : PPPUIBase
 {
-    //ui ancher
+    //ui anchor
     public Button btnMax;
     public Button btnClose;
 
