@@ -29,7 +29,6 @@ namespace UnityEngine
             finally { Player.EndDefer(); }
         }
 
-        public GameObject gameObject => this;
         public Transform transform => (Transform)components[0];
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
