@@ -169,8 +169,8 @@ public class CalendarDialog : UIDialogBase
 
     public void SelectDay(DayItem _item)
     {
-        // The day is read back from the cell's text. Only this cell keeps selImg, including the
-        // one Selected set on today.
+        // The day is read back from the cell's text. Only selImg changes here; the today mask set
+        // by Selected stays.
         day = int.Parse(_item.txtDay.text);
         for (int i = 0; i < dayList.Count; i++)
         {

@@ -48,7 +48,8 @@ public class DayItem : PPPUIBase, IPointerClickHandler
     //设置选中状态
     public void Selected()
     {
-        selImg.SetActive(true);
+        // maskImg marks today; selImg marks the user's pick.
+        maskImg.SetActive(true);
     }
 
     public void NoSelect()

@@ -47,14 +47,15 @@ public class SignatureCalendarTests : World
         DateTime now = DateTime.Now;
         Assert.Equal(now.Year + "/" + now.Month, cal.txtYear.text + "/" + cal.txtMonth.text);
         int first = (int)new DateTime(now.Year, now.Month, 1).DayOfWeek;
-        Assert.Equal(new[] { first + now.Day - 1 }, Enumerable.Range(0, 42).Where(i => Cell(cal, i).selImg.activeInHierarchy));
+        Assert.Equal(new[] { first + now.Day - 1 }, Enumerable.Range(0, 42).Where(i => Cell(cal, i).maskImg.activeInHierarchy));
         cal.btnAddYear.onClick.Invoke();
         Assert.Equal((now.Year + 1).ToString(), cal.txtYear.text);
-        Assert.DoesNotContain(Enumerable.Range(0, 42), i => Cell(cal, i).selImg.activeInHierarchy);
+        Assert.DoesNotContain(Enumerable.Range(0, 42), i => Cell(cal, i).maskImg.activeInHierarchy);
         cal.btnSubYear.onClick.Invoke();
         Assert.Equal(now.Year.ToString(), cal.txtYear.text);
         Player.Click(Cell(cal, first).gameObject);
         Assert.Equal(new[] { first }, Enumerable.Range(0, 42).Where(i => Cell(cal, i).selImg.activeSelf));
+        Assert.True(Cell(cal, first + now.Day - 1).maskImg.activeSelf);
         var logs = new List<string>();
         Application.LogCallback log = (msg, trace, type) => logs.Add(msg);
         Application.logMessageReceived += log;
@@ -84,7 +85,7 @@ public class SignatureCalendarTests : World
         }
         Assert.Equal(year + "/4", cal.txtYear.text + "/" + cal.txtMonth.text);
         Assert.Equal(new DateTime(year, 4, 30), CalendarDialog.GetSelectDate());
-        Assert.Equal(DateTime.Now.Month == 4, Enumerable.Range(0, 42).Any(i => Cell(cal, i).selImg.activeInHierarchy));
+        Assert.Equal(DateTime.Now.Month == 4, Enumerable.Range(0, 42).Any(i => Cell(cal, i).maskImg.activeInHierarchy));
         cal.btnClose.onClick.Invoke();
         Player.Frame();
         Assert.True(cal == null);
